@@ -1,0 +1,32 @@
+namespace GatewaysEditor
+{
+    public enum ObjectType
+    {
+        BlockSwitch,
+        LaserSwitch,
+        Door,
+        Platform,
+        Laser,
+        Enemy,
+        Barrier,
+        PowerUp,
+        WallLight,
+        StripLight,
+        LightSwitch,
+        SavePoint,
+        HelpPoint,
+        Orb,
+        Vent,
+        DryIce,
+        Projector,
+        Leak,
+        Monitor,
+        TouchSwitch,
+        SwingingLight,
+        Sparks,
+        Machine,
+        PermaGate,
+        GoldenOrb,
+        Gateway
+    }
+}

@@ -1,0 +1,7 @@
+namespace GatewaysEditor
+{
+    interface IUndoItem
+    {
+        void Undo();
+    }
+}

@@ -1,0 +1,30 @@
+using System.IO;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace GatewaysEditor
+{
+	class StripLight : Light
+	{
+		public StripLight(ObjectType type, BinaryReader reader) : base(type, reader)
+		{
+		}
+
+
+		public StripLight(ObjectType type) : base(type)
+		{
+		}
+
+
+		public override void Save(BinaryWriter writer)
+		{
+			base.Save(writer);
+		}
+
+
+		public override void Load(BinaryReader reader)
+		{
+			base.Load(reader);
+		}
+	}
+}
