@@ -234,7 +234,7 @@ namespace GatewaysEditor
 
         public static TexObject GetNext(TexObject texobj)
         {
-            for (int i = 0; i < objects.Count; i++)
+            for (int i = 0; i < objects.Count - 1; i++)
                 if (objects[i] == texobj)
                     return objects[i + 1];
             return null;
@@ -242,7 +242,7 @@ namespace GatewaysEditor
 
         public static TexObject GetPrev(TexObject texobj)
         {
-            for (int i = 0; i < objects.Count; i++)
+            for (int i = 1; i < objects.Count; i++)
                 if (objects[i] == texobj)
                     return objects[i - 1];
             return null;

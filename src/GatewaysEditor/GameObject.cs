@@ -44,7 +44,7 @@ namespace GatewaysEditor
 			scalable = true;
 			rotatable = true;
 
-			if(type == ObjectType.EmptyBlock)
+			if(type == ObjectType.BlockSwitch)
 			{
 				tex = ContentStore.blockswitch[0];
 				size = new Vector(2 << 16, 2 << 16);

@@ -32,6 +32,16 @@ namespace GatewaysEditor
 		}
 
 
+		public override GameObject Duplicate()
+		{
+			PermaGate p = (PermaGate)base.Duplicate();
+
+			p.gateway = (Gateway)gateway.Duplicate();
+
+			return p;
+		}
+
+
 		public override void RenderHighlighted(SpriteBatch batch, Map map)
 		{
 			base.RenderHighlighted(batch, map);

@@ -121,6 +121,9 @@ namespace GatewaysEditor {
             fileMenu.DropDownItems.Add(
                 new ToolStripMenuItem("Save As...", null, new EventHandler(File_SaveAs),
                 null));
+            fileMenu.DropDownItems.Add(
+                new ToolStripMenuItem("Publish...", null, new EventHandler(File_Publish),
+                null));
 
 
             // EDIT MENU
@@ -246,6 +249,14 @@ namespace GatewaysEditor {
                 new ToolStripMenuItem("Find ID...", null, new EventHandler(Objects_FindId), null));
 
 
+            // MAP MENU
+
+            ToolStripMenuItem mapMenu = new ToolStripMenuItem("Map");
+
+            mapMenu.DropDownItems.Add(
+                new ToolStripMenuItem("Texture Swap", null, new EventHandler(Map_TextureSwap), null));
+
+
             // VIEW MENU
 
             ToolStripMenuItem viewMenu = new ToolStripMenuItem("View");
@@ -287,6 +298,7 @@ namespace GatewaysEditor {
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(editMenu);
             mainMenu.Items.Add(objectMenu);
+            mainMenu.Items.Add(mapMenu);
             mainMenu.Items.Add(viewMenu);
             mainMenu.Items.Add(helpMenu);
 

@@ -1,0 +1,360 @@
+// Stand-in for the XNA Framework 4.0 (not the real XNA): mouse, keyboard and game pad state read from the game window.
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Microsoft.Xna.Framework.Input
+{
+    public enum ButtonState
+    {
+        Released,
+        Pressed
+    }
+
+    // Values are the Windows virtual-key codes.
+    public enum Keys
+    {
+        None = 0,
+        Back = 8,
+        Tab = 9,
+        Enter = 13,
+        Pause = 19,
+        CapsLock = 20,
+        Escape = 27,
+        Space = 32,
+        PageUp = 33,
+        PageDown = 34,
+        End = 35,
+        Home = 36,
+        Left = 37,
+        Up = 38,
+        Right = 39,
+        Down = 40,
+        Select = 41,
+        Print = 42,
+        Execute = 43,
+        PrintScreen = 44,
+        Insert = 45,
+        Delete = 46,
+        Help = 47,
+        D0 = 48,
+        D1 = 49,
+        D2 = 50,
+        D3 = 51,
+        D4 = 52,
+        D5 = 53,
+        D6 = 54,
+        D7 = 55,
+        D8 = 56,
+        D9 = 57,
+        A = 65,
+        B = 66,
+        C = 67,
+        D = 68,
+        E = 69,
+        F = 70,
+        G = 71,
+        H = 72,
+        I = 73,
+        J = 74,
+        K = 75,
+        L = 76,
+        M = 77,
+        N = 78,
+        O = 79,
+        P = 80,
+        Q = 81,
+        R = 82,
+        S = 83,
+        T = 84,
+        U = 85,
+        V = 86,
+        W = 87,
+        X = 88,
+        Y = 89,
+        Z = 90,
+        LeftWindows = 91,
+        RightWindows = 92,
+        Apps = 93,
+        Sleep = 95,
+        NumPad0 = 96,
+        NumPad1 = 97,
+        NumPad2 = 98,
+        NumPad3 = 99,
+        NumPad4 = 100,
+        NumPad5 = 101,
+        NumPad6 = 102,
+        NumPad7 = 103,
+        NumPad8 = 104,
+        NumPad9 = 105,
+        Multiply = 106,
+        Add = 107,
+        Separator = 108,
+        Subtract = 109,
+        Decimal = 110,
+        Divide = 111,
+        F1 = 112,
+        F2 = 113,
+        F3 = 114,
+        F4 = 115,
+        F5 = 116,
+        F6 = 117,
+        F7 = 118,
+        F8 = 119,
+        F9 = 120,
+        F10 = 121,
+        F11 = 122,
+        F12 = 123,
+        F13 = 124,
+        F14 = 125,
+        F15 = 126,
+        F16 = 127,
+        F17 = 128,
+        F18 = 129,
+        F19 = 130,
+        F20 = 131,
+        F21 = 132,
+        F22 = 133,
+        F23 = 134,
+        F24 = 135,
+        NumLock = 144,
+        Scroll = 145,
+        LeftShift = 160,
+        RightShift = 161,
+        LeftControl = 162,
+        RightControl = 163,
+        LeftAlt = 164,
+        RightAlt = 165,
+        OemSemicolon = 186,
+        OemPlus = 187,
+        OemComma = 188,
+        OemMinus = 189,
+        OemPeriod = 190,
+        OemQuestion = 191,
+        OemTilde = 192,
+        OemOpenBrackets = 219,
+        OemPipe = 220,
+        OemCloseBrackets = 221,
+        OemQuotes = 222,
+        Oem8 = 223,
+        OemBackslash = 226,
+        OemClear = 254
+    }
+
+    public struct MouseState
+    {
+        private readonly int x;
+        private readonly int y;
+        private readonly int scrollWheel;
+        private readonly ButtonState leftButton;
+        private readonly ButtonState middleButton;
+        private readonly ButtonState rightButton;
+        private readonly ButtonState xButton1;
+        private readonly ButtonState xButton2;
+
+        public MouseState(int x, int y, int scrollWheel, ButtonState leftButton, ButtonState middleButton,
+            ButtonState rightButton, ButtonState xButton1, ButtonState xButton2)
+        {
+            this.x = x;
+            this.y = y;
+            this.scrollWheel = scrollWheel;
+            this.leftButton = leftButton;
+            this.middleButton = middleButton;
+            this.rightButton = rightButton;
+            this.xButton1 = xButton1;
+            this.xButton2 = xButton2;
+        }
+
+        public int X { get { return x; } }
+        public int Y { get { return y; } }
+        public int ScrollWheelValue { get { return scrollWheel; } }
+        public ButtonState LeftButton { get { return leftButton; } }
+        public ButtonState MiddleButton { get { return middleButton; } }
+        public ButtonState RightButton { get { return rightButton; } }
+        public ButtonState XButton1 { get { return xButton1; } }
+        public ButtonState XButton2 { get { return xButton2; } }
+    }
+
+    public static class Mouse
+    {
+        public static MouseState GetState()
+        {
+            Form form = GameInput.Form;
+            if (form == null || form.IsDisposed)
+            {
+                return new MouseState();
+            }
+
+            System.Drawing.Point p = form.PointToClient(Control.MousePosition);
+            MouseButtons buttons = Control.MouseButtons;
+            return new MouseState(p.X, p.Y, GameInput.WheelTotal,
+                State(buttons, MouseButtons.Left), State(buttons, MouseButtons.Middle),
+                State(buttons, MouseButtons.Right), State(buttons, MouseButtons.XButton1),
+                State(buttons, MouseButtons.XButton2));
+        }
+
+        private static ButtonState State(MouseButtons buttons, MouseButtons button)
+        {
+            return (buttons & button) != 0 ? ButtonState.Pressed : ButtonState.Released;
+        }
+    }
+
+    public struct KeyboardState
+    {
+        private readonly Keys[] keys;
+
+        public KeyboardState(params Keys[] keys)
+        {
+            this.keys = keys == null ? new Keys[0] : (Keys[])keys.Clone();
+        }
+
+        public bool IsKeyDown(Keys key)
+        {
+            return keys != null && Array.IndexOf(keys, key) >= 0;
+        }
+
+        public bool IsKeyUp(Keys key)
+        {
+            return !IsKeyDown(key);
+        }
+
+        public Keys[] GetPressedKeys()
+        {
+            return keys == null ? new Keys[0] : (Keys[])keys.Clone();
+        }
+    }
+
+    public static class Keyboard
+    {
+        public static KeyboardState GetState()
+        {
+            return new KeyboardState(GameInput.HeldKeys());
+        }
+    }
+
+    public struct GamePadButtons
+    {
+        public ButtonState Back { get { return ButtonState.Released; } }
+        public ButtonState Start { get { return ButtonState.Released; } }
+        public ButtonState A { get { return ButtonState.Released; } }
+        public ButtonState B { get { return ButtonState.Released; } }
+        public ButtonState X { get { return ButtonState.Released; } }
+        public ButtonState Y { get { return ButtonState.Released; } }
+    }
+
+    public struct GamePadState
+    {
+        public GamePadButtons Buttons
+        {
+            get { return new GamePadButtons(); }
+        }
+    }
+
+    // No game pad is ever connected.
+    public static class GamePad
+    {
+        public static GamePadState GetState(PlayerIndex playerIndex)
+        {
+            return new GamePadState();
+        }
+    }
+
+    // Watches the game window's key and wheel messages before Windows Forms dispatches them,
+    // so that keys Forms keeps for dialog navigation (arrows, Tab, ...) are seen too.
+    internal static class GameInput
+    {
+        private const int WM_KEYDOWN = 0x0100;
+        private const int WM_KEYUP = 0x0101;
+        private const int WM_SYSKEYDOWN = 0x0104;
+        private const int WM_SYSKEYUP = 0x0105;
+        private const int WM_MOUSEWHEEL = 0x020A;
+
+        private static readonly List<Keys> held = new List<Keys>();
+        private static readonly Filter filter = new Filter();
+
+        internal static Form Form { get; private set; }
+
+        internal static int WheelTotal { get; private set; }
+
+        internal static void Attach(Form form)
+        {
+            Detach(Form);
+            Form = form;
+            WheelTotal = 0;
+            held.Clear();
+            Application.AddMessageFilter(filter);
+        }
+
+        internal static void Detach(Form form)
+        {
+            if (form != null && form == Form)
+            {
+                Application.RemoveMessageFilter(filter);
+                Form = null;
+                held.Clear();
+            }
+        }
+
+        internal static void ReleaseAll()
+        {
+            held.Clear();
+        }
+
+        internal static Keys[] HeldKeys()
+        {
+            return held.ToArray();
+        }
+
+        private static bool FromGameWindow(IntPtr hwnd)
+        {
+            Control control = Control.FromChildHandle(hwnd);
+            return control != null && Form != null && (control == Form || control.TopLevelControl == Form);
+        }
+
+        private static Keys ToKey(IntPtr wParam)
+        {
+            Keys key = (Keys)(int)(wParam.ToInt64() & 0xFF);
+            switch ((int)key)
+            {
+                case 16:
+                    return Keys.LeftShift;
+                case 17:
+                    return Keys.LeftControl;
+                case 18:
+                    return Keys.LeftAlt;
+                default:
+                    return key;
+            }
+        }
+
+        private sealed class Filter : IMessageFilter
+        {
+            public bool PreFilterMessage(ref Message m)
+            {
+                switch (m.Msg)
+                {
+                    case WM_KEYDOWN:
+                    case WM_SYSKEYDOWN:
+                        Keys down = ToKey(m.WParam);
+                        if (down != Keys.None && !held.Contains(down) && FromGameWindow(m.HWnd))
+                        {
+                            held.Add(down);
+                        }
+                        break;
+                    case WM_KEYUP:
+                    case WM_SYSKEYUP:
+                        // A release counts wherever it arrives, so no key stays held by mistake.
+                        held.Remove(ToKey(m.WParam));
+                        break;
+                    case WM_MOUSEWHEEL:
+                        if (FromGameWindow(m.HWnd))
+                        {
+                            WheelTotal += (short)((m.WParam.ToInt64() >> 16) & 0xFFFF);
+                        }
+                        break;
+                }
+                return false;
+            }
+        }
+    }
+}
