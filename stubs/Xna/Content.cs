@@ -63,11 +63,13 @@ namespace Microsoft.Xna.Framework.Content
             }
             else
             {
-                throw new ContentLoadException("Cannot load \"" + assetName + "\": " + typeof(T).Name + " is not supported.");
+                throw new ContentLoadException("Cannot load \"" + assetName + "\": "
+                    + typeof(T).Name + " is not supported.");
             }
 
-            string name = assetName.Replace('\\', Path.DirectorySeparatorChar).Replace('/', Path.DirectorySeparatorChar);
-            string path = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, rootDirectory, name + extension));
+            char separator = Path.DirectorySeparatorChar;
+            string name = assetName.Replace('\\', separator).Replace('/', separator) + extension;
+            string path = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, rootDirectory, name));
             object asset;
             if (!loaded.TryGetValue(path, out asset))
             {
@@ -81,7 +83,8 @@ namespace Microsoft.Xna.Framework.Content
                 }
                 catch (Exception e)
                 {
-                    throw new ContentLoadException("Error loading \"" + assetName + "\" from " + path + ": " + e.Message, e);
+                    throw new ContentLoadException("Error loading \"" + assetName + "\" from " + path + ": "
+                        + e.Message, e);
                 }
                 loaded.Add(path, asset);
             }

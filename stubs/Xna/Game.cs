@@ -58,6 +58,15 @@ namespace Microsoft.Xna.Framework
                 form.FormBorderStyle = value ? FormBorderStyle.Sizable : FormBorderStyle.FixedSingle;
                 form.MaximizeBox = value;
                 form.ClientSize = size;
+                if (value)
+                {
+                    // Mono keeps the fixed size hints it gave the X window for a fixed border; setting
+                    // limits and clearing them again replaces those hints (and changes nothing on Windows).
+                    form.MinimumSize = new System.Drawing.Size(1, 1);
+                    form.MaximumSize = SystemInformation.VirtualScreen.Size + new System.Drawing.Size(1, 1);
+                    form.MinimumSize = System.Drawing.Size.Empty;
+                    form.MaximumSize = System.Drawing.Size.Empty;
+                }
             }
         }
 
@@ -115,11 +124,10 @@ namespace Microsoft.Xna.Framework
             form.Text = entry != null ? entry.GetName().Name : "Game";
             form.ClientSize = new System.Drawing.Size(800, 480);
             form.StartPosition = FormStartPosition.CenterScreen;
-            form.KeyPreview = true;
-            form.CreateControl();
+            // Reading Handle creates the window now, so Window.Handle is valid before Run().
             if (form.Handle == IntPtr.Zero)
             {
-                throw new InvalidOperationException("The game window has no handle.");
+                throw new InvalidOperationException("The game window could not be created.");
             }
 
             Window = new GameWindow(form);

@@ -147,17 +147,10 @@ namespace Microsoft.Xna.Framework.Graphics
         internal static Texture2D FromFile(string path)
         {
             using (Bitmap image = new Bitmap(path))
-            using (Bitmap argb = new Bitmap(image.Width, image.Height, PixelFormat.Format32bppArgb))
             {
-                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(argb))
-                {
-                    g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
-                    g.DrawImage(image, new System.Drawing.Rectangle(0, 0, image.Width, image.Height));
-                }
-
                 Texture2D texture = new Texture2D(image.Width, image.Height);
                 int[] argbPixels = new int[texture.pixels.Length];
-                BitmapData bits = argb.LockBits(new System.Drawing.Rectangle(0, 0, argb.Width, argb.Height),
+                BitmapData bits = image.LockBits(new System.Drawing.Rectangle(0, 0, image.Width, image.Height),
                     ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                 try
                 {
@@ -168,7 +161,7 @@ namespace Microsoft.Xna.Framework.Graphics
                 }
                 finally
                 {
-                    argb.UnlockBits(bits);
+                    image.UnlockBits(bits);
                 }
 
                 for (int i = 0; i < argbPixels.Length; i++)

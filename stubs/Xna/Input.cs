@@ -311,6 +311,26 @@ namespace Microsoft.Xna.Framework.Input
             return control != null && Form != null && (control == Form || control.TopLevelControl == Form);
         }
 
+        // Mono without a window manager can leave no control focused after a dialog closes, and then
+        // posts key messages to no window. If the game window is the only form shown, the key is its own:
+        // give it the focus back.
+        private static bool Refocus(IntPtr hwnd)
+        {
+            if (hwnd != IntPtr.Zero || Form == null || !Form.Visible)
+            {
+                return false;
+            }
+            foreach (Form other in Application.OpenForms)
+            {
+                if (other != Form && other.Visible)
+                {
+                    return false;
+                }
+            }
+            Form.Focus();
+            return true;
+        }
+
         private static Keys ToKey(IntPtr wParam)
         {
             Keys key = (Keys)(int)(wParam.ToInt64() & 0xFF);
@@ -336,7 +356,7 @@ namespace Microsoft.Xna.Framework.Input
                     case WM_KEYDOWN:
                     case WM_SYSKEYDOWN:
                         Keys down = ToKey(m.WParam);
-                        if (down != Keys.None && !held.Contains(down) && FromGameWindow(m.HWnd))
+                        if (down != Keys.None && !held.Contains(down) && (FromGameWindow(m.HWnd) || Refocus(m.HWnd)))
                         {
                             held.Add(down);
                         }

@@ -122,8 +122,10 @@ namespace GatewaysEditor.Tests
                     Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
                     if (top != null && top != answered && answers.Count > 0)
                     {
+                        // run outside the tick, which Mono does not fire again while it runs
                         answered = top;
-                        answers.Dequeue()(top);
+                        Action<Form> action = answers.Dequeue();
+                        top.BeginInvoke((MethodInvoker)(() => action(top)));
                     }
                 };
             }
@@ -136,6 +138,52 @@ namespace GatewaysEditor.Tests
         {
             Assert.Empty(answers);
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Modal && f.Visible);
+        }
+
+        // a private field of one of the editor's objects
+        public static T Field<T>(object obj, string name)
+        {
+            Type type = obj.GetType();
+            FieldInfo field;
+            while ((field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)field.GetValue(obj);
+        }
+
+        // the screen point over a map position in tiles, for a new level's view
+        public static int ScreenX(float tilex)
+        {
+            return (int)(Global.screenWidth / 2 + (tilex - Map.SIZE / 2) * 32);
+        }
+
+        public static int ScreenY(float tiley)
+        {
+            return (int)(Global.screenHeight / 2 + (tiley - Map.SIZE / 2) * 32);
+        }
+
+        // a texture picked with Edit > Select Texture, by a point of the atlas, unturned and unmirrored
+        public static TexObject PickTexture(Level level, int atlasx, int atlasy)
+        {
+            TexSelect.ResetView();
+            Menu("Edit", "Select Texture");
+            float scale = (Global.screenHeight - 64) / TexSelect.TexSize;
+            int x = (int)(Global.screenWidth / 2 + (atlasx - TexSelect.TexSize / 2) * scale);
+            int y = (int)(Global.screenHeight / 2 + (atlasy - TexSelect.TexSize / 2) * scale);
+            Frame(level, x, y, true);
+            Frame(level, x, y, false);
+            Assert.False(level.selecttex);
+            TexObject tex = TexSelect.GetTexAtCoords(atlasx, atlasy);
+            tex.opts.rotate = 0;
+            tex.opts.fliphor = tex.opts.flipver = false;
+            return tex;
+        }
+
+        // a drag placing the current texture from one tile to another
+        public static void Place(Level level, float tx0, float ty0, float tx1, float ty1)
+        {
+            Drag(level, ScreenX(tx0), ScreenY(ty0), ScreenX(tx1), ScreenY(ty1));
         }
 
         public static T Find<T>(Form form, string name) where T : Control
