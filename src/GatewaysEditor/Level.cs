@@ -182,7 +182,7 @@ namespace GatewaysEditor
             obj.SetPos(map.ScreenToWorld(Global.CentreScreen()), obj.Size / 2);
             foreach (GameObject sub in obj.GetSubObjects())
             {
-                sub.SetPos(obj.Pos + new Vector(obj.Size.x, 0), new Vector(0, 0));
+                sub.SetPos(obj.Pos - new Vector(sub.Size.x, 0), new Vector(0, 0));
             }
             int listpos = objects.Add(obj);
             UndoQueue.Add(new ObjectAddRemoveItem(objects, null, listpos, false));
