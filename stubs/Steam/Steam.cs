@@ -58,25 +58,12 @@ namespace GatewaysEditor
             public int Visibility;
         }
 
-        private class Update
-        {
-            public ulong Id;
-            public string File;
-            public string Preview;
-            public string Title;
-            public string Description;
-            public int? Visibility;
-        }
-
-        private static readonly Dictionary<ulong, Update> updates = new Dictionary<ulong, Update>();
+        // the items as an update request will leave them, by request handle
+        private static readonly Dictionary<ulong, Item> updates = new Dictionary<ulong, Item>();
         private static ulong nextUpdateHandle = 1;
 
         public static bool C_SteamRemoteStorage_FileWrite(string name, byte[] data, int size)
         {
-            if (!IsValidName(name) || data == null || size < 0 || size > data.Length)
-            {
-                return false;
-            }
             try
             {
                 using (FileStream stream = new FileStream(PathOf(name), FileMode.Create, FileAccess.Write))
@@ -85,7 +72,7 @@ namespace GatewaysEditor
                 }
                 return true;
             }
-            catch (Exception)
+            catch (IOException)
             {
                 return false;
             }
@@ -93,12 +80,12 @@ namespace GatewaysEditor
 
         public static void C_SteamRemoteStorage_FileShare(string name, FileShare_Callback callback)
         {
-            if (!IsStored(name))
+            if (!File.Exists(PathOf(name)))
             {
                 callback(ResultFileNotFound, 0);
                 return;
             }
-            callback(ResultOK, HandleOf(name));
+            callback(ResultOK, (ulong)name.GetHashCode() + 1);
         }
 
         public static void C_SteamRemoteStorage_PublishWorkshopFile(
@@ -110,34 +97,25 @@ namespace GatewaysEditor
             ERemoteStoragePublishedFileVisibility visibility,
             PublishWorkshopFile_Callback callback)
         {
-            if (!IsStored(file) || !IsStored(preview))
+            if (!File.Exists(PathOf(file)) || !File.Exists(PathOf(preview)))
             {
                 callback(ResultFileNotFound, 0);
                 return;
             }
+            List<Item> items = Load();
             Item item = new Item();
-            try
+            foreach (Item existing in items)
             {
-                List<Item> items = Load();
-                ulong id = 0;
-                foreach (Item existing in items)
-                {
-                    id = Math.Max(id, existing.Id);
-                }
-                item.Id = id + 1;
-                item.File = file;
-                item.Preview = preview;
-                item.Title = title ?? "";
-                item.Description = description ?? "";
-                item.Visibility = (int)visibility;
-                items.Add(item);
-                Save(items);
+                item.Id = Math.Max(item.Id, existing.Id);
             }
-            catch (Exception)
-            {
-                callback(ResultFail, 0);
-                return;
-            }
+            item.Id++;
+            item.File = file;
+            item.Preview = preview;
+            item.Title = title;
+            item.Description = description;
+            item.Visibility = (int)visibility;
+            items.Add(item);
+            Save(items);
             callback(ResultOK, item.Id);
         }
 
@@ -146,21 +124,11 @@ namespace GatewaysEditor
             EnumerateUserPublishedFiles_Callback callback)
         {
             FileList list = new FileList();
-            List<Item> items;
-            try
-            {
-                items = Load();
-            }
-            catch (Exception)
-            {
-                callback(ResultFail, ref list);
-                return;
-            }
+            List<Item> items = Load();
             list.m_nTotalResultCount = items.Count;
-            for (int i = Math.Max(start, 0); i < items.Count && list.m_nResultsReturned < 50; i++)
+            for (int i = start; i < items.Count && list.m_nResultsReturned < 50; i++)
             {
-                list.m_rgPublishedFileId[list.m_nResultsReturned] = items[i].Id;
-                list.m_nResultsReturned++;
+                list.m_rgPublishedFileId[list.m_nResultsReturned++] = items[i].Id;
             }
             callback(ResultOK, ref list);
         }
@@ -170,16 +138,7 @@ namespace GatewaysEditor
             GetPublishedFileDetails_Callback callback)
         {
             FileInfo info = new FileInfo();
-            Item item;
-            try
-            {
-                item = Find(Load(), id);
-            }
-            catch (Exception)
-            {
-                callback(ResultFail, ref info);
-                return;
-            }
+            Item item = Load().Find(i => i.Id == id);
             if (item == null)
             {
                 callback(ResultFileNotFound, ref info);
@@ -191,123 +150,82 @@ namespace GatewaysEditor
 
         public static ulong C_SteamRemoteStorage_CreatePublishedFileUpdateRequest(ulong id)
         {
-            try
-            {
-                if (Find(Load(), id) == null)
-                {
-                    return ulong.MaxValue;
-                }
-            }
-            catch (Exception)
+            Item item = Load().Find(i => i.Id == id);
+            if (item == null)
             {
                 return ulong.MaxValue;
             }
-            ulong handle = nextUpdateHandle++;
-            Update update = new Update();
-            update.Id = id;
-            updates[handle] = update;
-            return handle;
+            updates[nextUpdateHandle] = item;
+            return nextUpdateHandle++;
         }
 
         public static bool C_SteamRemoteStorage_UpdatePublishedFileTitle(ulong handle, string title)
         {
-            Update update;
-            if (!updates.TryGetValue(handle, out update))
-            {
-                return false;
-            }
-            update.Title = title ?? "";
-            return true;
+            return Change(handle, item => item.Title = title);
         }
 
         public static bool C_SteamRemoteStorage_UpdatePublishedFileDescription(ulong handle, string description)
         {
-            Update update;
-            if (!updates.TryGetValue(handle, out update))
-            {
-                return false;
-            }
-            update.Description = description ?? "";
-            return true;
+            return Change(handle, item => item.Description = description);
         }
 
         public static bool C_SteamRemoteStorage_UpdatePublishedFilePreviewFile(ulong handle, string preview)
         {
-            Update update;
-            if (!updates.TryGetValue(handle, out update))
-            {
-                return false;
-            }
-            update.Preview = preview;
-            return true;
+            return Change(handle, item => item.Preview = preview);
         }
 
         public static bool C_SteamRemoteStorage_UpdatePublishedFileFile(ulong handle, string file)
         {
-            Update update;
-            if (!updates.TryGetValue(handle, out update))
-            {
-                return false;
-            }
-            update.File = file;
-            return true;
+            return Change(handle, item => item.File = file);
         }
 
         public static bool C_SteamRemoteStorage_UpdatePublishedFileVisibility(
             ulong handle,
             ERemoteStoragePublishedFileVisibility visibility)
         {
-            Update update;
-            if (!updates.TryGetValue(handle, out update))
-            {
-                return false;
-            }
-            update.Visibility = (int)visibility;
-            return true;
+            return Change(handle, item => item.Visibility = (int)visibility);
         }
 
         public static void C_SteamRemoteStorage_CommitPublishedFileUpdate(
             ulong handle,
             CommitPublishedFileUpdate_Callback callback)
         {
-            Update update;
+            Item update;
             if (!updates.TryGetValue(handle, out update))
             {
                 callback(ResultFail);
                 return;
             }
             updates.Remove(handle);
-            if ((update.File != null && !IsStored(update.File)) ||
-                (update.Preview != null && !IsStored(update.Preview)))
+            if (!File.Exists(PathOf(update.File)) || !File.Exists(PathOf(update.Preview)))
             {
                 callback(ResultFileNotFound);
                 return;
             }
-            try
+            List<Item> items = Load();
+            int index = items.FindIndex(i => i.Id == update.Id);
+            if (index == -1)
             {
-                List<Item> items = Load();
-                Item item = Find(items, update.Id);
-                if (item == null)
-                {
-                    callback(ResultFileNotFound);
-                    return;
-                }
-                item.File = update.File ?? item.File;
-                item.Preview = update.Preview ?? item.Preview;
-                item.Title = update.Title ?? item.Title;
-                item.Description = update.Description ?? item.Description;
-                item.Visibility = update.Visibility ?? item.Visibility;
-                Save(items);
-            }
-            catch (Exception)
-            {
-                callback(ResultFail);
+                callback(ResultFileNotFound);
                 return;
             }
+            items[index] = update;
+            Save(items);
             callback(ResultOK);
         }
 
-        private static string Folder()
+        private static bool Change(ulong handle, Action<Item> change)
+        {
+            Item update;
+            if (!updates.TryGetValue(handle, out update))
+            {
+                return false;
+            }
+            change(update);
+            return true;
+        }
+
+        private static string PathOf(string name)
         {
             string folder = Environment.GetEnvironmentVariable("GATEWAYS_STEAM_DIR");
             if (string.IsNullOrEmpty(folder))
@@ -315,55 +233,7 @@ namespace GatewaysEditor
                 folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SteamRemoteStorage");
             }
             Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static string PathOf(string name)
-        {
-            return Path.Combine(Folder(), name);
-        }
-
-        private static bool IsValidName(string name)
-        {
-            return !string.IsNullOrEmpty(name)
-                && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0
-                && name != "." && name != ".."
-                && !name.StartsWith(RecordsFileName, StringComparison.OrdinalIgnoreCase);
-        }
-
-        private static bool IsStored(string name)
-        {
-            try
-            {
-                return IsValidName(name) && File.Exists(PathOf(name));
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
-
-        // A stable non-zero handle for a stored file: FNV-1a hash of its name.
-        private static ulong HandleOf(string name)
-        {
-            ulong hash = 14695981039346656037UL;
-            foreach (char c in name)
-            {
-                hash = (hash ^ c) * 1099511628211UL;
-            }
-            return hash == 0 ? 1 : hash;
-        }
-
-        private static Item Find(List<Item> items, ulong id)
-        {
-            foreach (Item item in items)
-            {
-                if (item.Id == id)
-                {
-                    return item;
-                }
-            }
-            return null;
+            return Path.Combine(folder, name);
         }
 
         private static List<Item> Load()
@@ -394,9 +264,7 @@ namespace GatewaysEditor
 
         private static void Save(List<Item> items)
         {
-            string path = PathOf(RecordsFileName);
-            string temp = path + ".tmp";
-            using (BinaryWriter writer = new BinaryWriter(File.Create(temp)))
+            using (BinaryWriter writer = new BinaryWriter(File.Create(PathOf(RecordsFileName))))
             {
                 writer.Write(items.Count);
                 foreach (Item item in items)
@@ -409,11 +277,6 @@ namespace GatewaysEditor
                     writer.Write(item.Visibility);
                 }
             }
-            if (File.Exists(path))
-            {
-                File.Delete(path);
-            }
-            File.Move(temp, path);
         }
     }
 }

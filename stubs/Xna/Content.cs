@@ -29,13 +29,8 @@ namespace Microsoft.Xna.Framework.Content
         private string rootDirectory;
 
         public ContentManager(IServiceProvider serviceProvider)
-            : this(serviceProvider, string.Empty)
         {
-        }
-
-        public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
-        {
-            RootDirectory = rootDirectory;
+            RootDirectory = string.Empty;
         }
 
         // Relative to the folder of the program.

@@ -107,8 +107,6 @@ namespace Microsoft.Xna.Framework
 
     public class Game : IDisposable
     {
-        private static Cursor blankCursor;
-
         private readonly Form form;
         private readonly GameTime gameTime = new GameTime();
         private readonly Stopwatch clock = new Stopwatch();
@@ -157,8 +155,18 @@ namespace Microsoft.Xna.Framework
             get { return mouseVisible; }
             set
             {
+                if (value != mouseVisible)
+                {
+                    if (value)
+                    {
+                        Cursor.Show();
+                    }
+                    else
+                    {
+                        Cursor.Hide();
+                    }
+                }
                 mouseVisible = value;
-                form.Cursor = value ? Cursors.Default : BlankCursor();
             }
         }
 
@@ -269,53 +277,6 @@ namespace Microsoft.Xna.Framework
             {
                 inFrame = false;
             }
-        }
-
-        // A 32x32 cursor whose every pixel is transparent, built as a .cur file in memory.
-        private static Cursor BlankCursor()
-        {
-            if (blankCursor == null)
-            {
-                MemoryStream stream = new MemoryStream();
-                BinaryWriter writer = new BinaryWriter(stream);
-                // File header: reserved, type 2 (cursor), one image.
-                writer.Write((short)0);
-                writer.Write((short)2);
-                writer.Write((short)1);
-                // Directory entry: 32x32, two colours, hot spot 0,0, image size and offset.
-                writer.Write((byte)32);
-                writer.Write((byte)32);
-                writer.Write((byte)2);
-                writer.Write((byte)0);
-                writer.Write((short)0);
-                writer.Write((short)0);
-                writer.Write(40 + 8 + 128 + 128);
-                writer.Write(22);
-                // Bitmap header: height is doubled for the colour and mask planes, 1 bit per pixel.
-                writer.Write(40);
-                writer.Write(32);
-                writer.Write(64);
-                writer.Write((short)1);
-                writer.Write((short)1);
-                writer.Write(0);
-                writer.Write(128 + 128);
-                writer.Write(0);
-                writer.Write(0);
-                writer.Write(2);
-                writer.Write(0);
-                // Palette, then an all-zero colour plane and an all-one (transparent) mask.
-                writer.Write(0x00000000);
-                writer.Write(0x00FFFFFF);
-                writer.Write(new byte[128]);
-                for (int i = 0; i < 128; i++)
-                {
-                    writer.Write((byte)0xFF);
-                }
-                writer.Flush();
-                stream.Position = 0;
-                blankCursor = new Cursor(stream);
-            }
-            return blankCursor;
         }
     }
 }

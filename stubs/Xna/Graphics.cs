@@ -129,18 +129,9 @@ namespace Microsoft.Xna.Framework.Graphics
         public void SaveAsPng(Stream stream, int width, int height)
         {
             using (Bitmap bitmap = ToBitmap())
+            using (Bitmap scaled = new Bitmap(bitmap, width, height))
             {
-                if (width == Width && height == Height)
-                {
-                    bitmap.Save(stream, ImageFormat.Png);
-                }
-                else
-                {
-                    using (Bitmap scaled = new Bitmap(bitmap, width, height))
-                    {
-                        scaled.Save(stream, ImageFormat.Png);
-                    }
-                }
+                scaled.Save(stream, ImageFormat.Png);
             }
         }
 
@@ -307,11 +298,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public void Draw(Texture2D texture, Vector2 position, Rectangle? sourceRectangle, Color color,
             float rotation, Vector2 origin, Vector2 scale, SpriteEffects effects, float layerDepth)
-        {
-            Accept(texture, "texture");
-        }
-
-        public void Draw(Texture2D texture, Rectangle destinationRectangle, Color color)
         {
             Accept(texture, "texture");
         }

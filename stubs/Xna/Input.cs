@@ -11,134 +11,20 @@ namespace Microsoft.Xna.Framework.Input
         Pressed
     }
 
-    // Values are the Windows virtual-key codes.
+    // Values are the Windows virtual-key codes; keys not named here come through as their codes.
     public enum Keys
     {
         None = 0,
         Back = 8,
-        Tab = 9,
-        Enter = 13,
-        Pause = 19,
-        CapsLock = 20,
-        Escape = 27,
         Space = 32,
         PageUp = 33,
         PageDown = 34,
-        End = 35,
-        Home = 36,
         Left = 37,
         Up = 38,
         Right = 39,
         Down = 40,
-        Select = 41,
-        Print = 42,
-        Execute = 43,
-        PrintScreen = 44,
-        Insert = 45,
         Delete = 46,
-        Help = 47,
-        D0 = 48,
-        D1 = 49,
-        D2 = 50,
-        D3 = 51,
-        D4 = 52,
-        D5 = 53,
-        D6 = 54,
-        D7 = 55,
-        D8 = 56,
-        D9 = 57,
-        A = 65,
-        B = 66,
-        C = 67,
-        D = 68,
-        E = 69,
-        F = 70,
-        G = 71,
-        H = 72,
-        I = 73,
-        J = 74,
-        K = 75,
-        L = 76,
-        M = 77,
-        N = 78,
-        O = 79,
-        P = 80,
-        Q = 81,
-        R = 82,
-        S = 83,
-        T = 84,
-        U = 85,
-        V = 86,
-        W = 87,
-        X = 88,
-        Y = 89,
-        Z = 90,
-        LeftWindows = 91,
-        RightWindows = 92,
-        Apps = 93,
-        Sleep = 95,
-        NumPad0 = 96,
-        NumPad1 = 97,
-        NumPad2 = 98,
-        NumPad3 = 99,
-        NumPad4 = 100,
-        NumPad5 = 101,
-        NumPad6 = 102,
-        NumPad7 = 103,
-        NumPad8 = 104,
-        NumPad9 = 105,
-        Multiply = 106,
-        Add = 107,
-        Separator = 108,
-        Subtract = 109,
-        Decimal = 110,
-        Divide = 111,
-        F1 = 112,
-        F2 = 113,
-        F3 = 114,
-        F4 = 115,
-        F5 = 116,
-        F6 = 117,
-        F7 = 118,
-        F8 = 119,
-        F9 = 120,
-        F10 = 121,
-        F11 = 122,
-        F12 = 123,
-        F13 = 124,
-        F14 = 125,
-        F15 = 126,
-        F16 = 127,
-        F17 = 128,
-        F18 = 129,
-        F19 = 130,
-        F20 = 131,
-        F21 = 132,
-        F22 = 133,
-        F23 = 134,
-        F24 = 135,
-        NumLock = 144,
-        Scroll = 145,
-        LeftShift = 160,
-        RightShift = 161,
-        LeftControl = 162,
-        RightControl = 163,
-        LeftAlt = 164,
-        RightAlt = 165,
-        OemSemicolon = 186,
-        OemPlus = 187,
-        OemComma = 188,
-        OemMinus = 189,
-        OemPeriod = 190,
-        OemQuestion = 191,
-        OemTilde = 192,
-        OemOpenBrackets = 219,
-        OemPipe = 220,
-        OemCloseBrackets = 221,
-        OemQuotes = 222,
-        Oem8 = 223,
-        OemBackslash = 226,
-        OemClear = 254
+        C = 67
     }
 
     public struct MouseState
@@ -149,8 +35,6 @@ namespace Microsoft.Xna.Framework.Input
         private readonly ButtonState leftButton;
         private readonly ButtonState middleButton;
         private readonly ButtonState rightButton;
-        private readonly ButtonState xButton1;
-        private readonly ButtonState xButton2;
 
         public MouseState(int x, int y, int scrollWheel, ButtonState leftButton, ButtonState middleButton,
             ButtonState rightButton, ButtonState xButton1, ButtonState xButton2)
@@ -161,8 +45,6 @@ namespace Microsoft.Xna.Framework.Input
             this.leftButton = leftButton;
             this.middleButton = middleButton;
             this.rightButton = rightButton;
-            this.xButton1 = xButton1;
-            this.xButton2 = xButton2;
         }
 
         public int X { get { return x; } }
@@ -171,8 +53,6 @@ namespace Microsoft.Xna.Framework.Input
         public ButtonState LeftButton { get { return leftButton; } }
         public ButtonState MiddleButton { get { return middleButton; } }
         public ButtonState RightButton { get { return rightButton; } }
-        public ButtonState XButton1 { get { return xButton1; } }
-        public ButtonState XButton2 { get { return xButton2; } }
     }
 
     public static class Mouse
@@ -217,11 +97,6 @@ namespace Microsoft.Xna.Framework.Input
         {
             return !IsKeyDown(key);
         }
-
-        public Keys[] GetPressedKeys()
-        {
-            return keys == null ? new Keys[0] : (Keys[])keys.Clone();
-        }
     }
 
     public static class Keyboard
@@ -235,11 +110,6 @@ namespace Microsoft.Xna.Framework.Input
     public struct GamePadButtons
     {
         public ButtonState Back { get { return ButtonState.Released; } }
-        public ButtonState Start { get { return ButtonState.Released; } }
-        public ButtonState A { get { return ButtonState.Released; } }
-        public ButtonState B { get { return ButtonState.Released; } }
-        public ButtonState X { get { return ButtonState.Released; } }
-        public ButtonState Y { get { return ButtonState.Released; } }
     }
 
     public struct GamePadState
@@ -333,18 +203,7 @@ namespace Microsoft.Xna.Framework.Input
 
         private static Keys ToKey(IntPtr wParam)
         {
-            Keys key = (Keys)(int)(wParam.ToInt64() & 0xFF);
-            switch ((int)key)
-            {
-                case 16:
-                    return Keys.LeftShift;
-                case 17:
-                    return Keys.LeftControl;
-                case 18:
-                    return Keys.LeftAlt;
-                default:
-                    return key;
-            }
+            return (Keys)(int)(wParam.ToInt64() & 0xFF);
         }
 
         private sealed class Filter : IMessageFilter

@@ -204,11 +204,8 @@ namespace Microsoft.Xna.Framework
         public static Color White { get { return new Color(255, 255, 255); } }
         public static Color Black { get { return new Color(0, 0, 0); } }
         public static Color Red { get { return new Color(255, 0, 0); } }
-        public static Color Green { get { return new Color(0, 128, 0); } }
-        public static Color Blue { get { return new Color(0, 0, 255); } }
         public static Color Yellow { get { return new Color(255, 255, 0); } }
         public static Color CornflowerBlue { get { return new Color(100, 149, 237); } }
-        public static Color Transparent { get { return new Color(0, 0, 0, 0); } }
 
         public static bool operator ==(Color a, Color b)
         {
@@ -281,8 +278,6 @@ namespace Microsoft.Xna.Framework
     {
         public const float Pi = (float)Math.PI;
         public const float PiOver2 = (float)(Math.PI / 2.0);
-        public const float PiOver4 = (float)(Math.PI / 4.0);
-        public const float TwoPi = (float)(Math.PI * 2.0);
 
         public static float ToDegrees(float radians)
         {
