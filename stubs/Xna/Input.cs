@@ -66,11 +66,10 @@ namespace Microsoft.Xna.Framework.Input
             }
 
             System.Drawing.Point p = form.PointToClient(Control.MousePosition);
-            MouseButtons buttons = Control.MouseButtons;
+            MouseButtons buttons = GameInput.Buttons;
             return new MouseState(p.X, p.Y, GameInput.WheelTotal,
                 State(buttons, MouseButtons.Left), State(buttons, MouseButtons.Middle),
-                State(buttons, MouseButtons.Right), State(buttons, MouseButtons.XButton1),
-                State(buttons, MouseButtons.XButton2));
+                State(buttons, MouseButtons.Right), ButtonState.Released, ButtonState.Released);
         }
 
         private static ButtonState State(MouseButtons buttons, MouseButtons button)
@@ -129,7 +128,7 @@ namespace Microsoft.Xna.Framework.Input
         }
     }
 
-    // Watches the game window's key and wheel messages before Windows Forms dispatches them,
+    // Watches the game window's key, button and wheel messages before Windows Forms dispatches them,
     // so that keys Forms keeps for dialog navigation (arrows, Tab, ...) are seen too.
     internal static class GameInput
     {
@@ -138,6 +137,7 @@ namespace Microsoft.Xna.Framework.Input
         private const int WM_SYSKEYDOWN = 0x0104;
         private const int WM_SYSKEYUP = 0x0105;
         private const int WM_MOUSEWHEEL = 0x020A;
+        private const int WM_LBUTTONDOWN = 0x0201;
 
         private static readonly List<Keys> held = new List<Keys>();
         private static readonly Filter filter = new Filter();
@@ -145,6 +145,9 @@ namespace Microsoft.Xna.Framework.Input
         internal static Form Form { get; private set; }
 
         internal static int WheelTotal { get; private set; }
+
+        // the buttons pressed in the game window's own area (not on its menu strip, nor on a dialog)
+        internal static MouseButtons Buttons { get; private set; }
 
         internal static void Attach(Form form)
         {
@@ -168,6 +171,7 @@ namespace Microsoft.Xna.Framework.Input
         internal static void ReleaseAll()
         {
             held.Clear();
+            Buttons = MouseButtons.None;
         }
 
         internal static Keys[] HeldKeys()
@@ -210,6 +214,21 @@ namespace Microsoft.Xna.Framework.Input
         {
             public bool PreFilterMessage(ref Message m)
             {
+                // the down, up and double-click messages of the left, right and middle buttons
+                int index = m.Msg - WM_LBUTTONDOWN;
+                if (index >= 0 && index < 9)
+                {
+                    MouseButtons button = index < 3 ? MouseButtons.Left : index < 6 ? MouseButtons.Right : MouseButtons.Middle;
+                    if (index % 3 == 1)
+                    {
+                        // as with keys, a release counts wherever it arrives
+                        Buttons &= ~button;
+                    }
+                    else if (Control.FromHandle(m.HWnd) == Form)
+                    {
+                        Buttons |= button;
+                    }
+                }
                 switch (m.Msg)
                 {
                     case WM_KEYDOWN:
