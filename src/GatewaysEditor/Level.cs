@@ -444,36 +444,35 @@ namespace GatewaysEditor
 
         void UpdateObjectKeys(KeyboardState keys)
         {
-            GameObject old = objects[sellistpos].Duplicate();
-            bool changed = false;
-            if (selobj.Rotatable && Pressed(keys, Keys.Right))
-            {
-                selobj.Up = selobj.Up == Direction.Left ? Direction.Up : (Direction)((int)selobj.Up << 1);
-                changed = true;
-            }
-            if (selobj.Rotatable && Pressed(keys, Keys.Left))
-            {
-                selobj.Up = selobj.Up == Direction.Up ? Direction.Left : (Direction)((int)selobj.Up >> 1);
-                changed = true;
-            }
-            if (selobj.Scalable && Pressed(keys, Keys.PageUp) && selobj.Scale < 4 << 16)
-            {
-                selobj.Scale *= 2;
-                changed = true;
-            }
-            if (selobj.Scalable && Pressed(keys, Keys.PageDown) && selobj.Scale > 1 << 14)
-            {
-                selobj.Scale /= 2;
-                changed = true;
-            }
-            if (changed)
-            {
-                UndoQueue.Add(new ObjectModUndoItem(objects, old, sellistpos));
-            }
             if (Pressed(keys, Keys.Delete))
             {
                 UndoQueue.Add(new ObjectAddRemoveItem(objects, objects.UndoRemove(sellistpos), sellistpos, true));
                 Select(null, -1);
+                return;
+            }
+            Direction up = selobj.Up;
+            int scale = selobj.Scale;
+            if (selobj.Rotatable && Pressed(keys, Keys.Right))
+            {
+                up = up == Direction.Left ? Direction.Up : (Direction)((int)up << 1);
+            }
+            if (selobj.Rotatable && Pressed(keys, Keys.Left))
+            {
+                up = up == Direction.Up ? Direction.Left : (Direction)((int)up >> 1);
+            }
+            if (selobj.Scalable && Pressed(keys, Keys.PageUp) && scale < 4 << 16)
+            {
+                scale *= 2;
+            }
+            if (selobj.Scalable && Pressed(keys, Keys.PageDown) && scale > 1 << 14)
+            {
+                scale /= 2;
+            }
+            if (up != selobj.Up || scale != selobj.Scale)
+            {
+                UndoQueue.Add(new ObjectModUndoItem(objects, objects[sellistpos].Duplicate(), sellistpos));
+                selobj.Up = up;
+                selobj.Scale = scale;
             }
         }
 
