@@ -54,6 +54,7 @@ namespace GatewaysEditor.Tests
         {
             Answer(f => f.DialogResult = DialogResult.Yes);
             Menu("File", "New");
+            AssertAnswered();
             Global.prevmouse = new MouseState();
             Global.prevkeys = new KeyboardState();
             return Level;
@@ -105,6 +106,7 @@ namespace GatewaysEditor.Tests
         static Queue<Action<Form>> answers = new Queue<Action<Form>>();
         static Timer timer;
         static Form answered;
+        static List<Form> seen = new List<Form>();
 
         // The dialogs to come, one action each, taken in turn as each modal form opens.
         public static void Answer(params Action<Form>[] actions)
@@ -124,6 +126,7 @@ namespace GatewaysEditor.Tests
                     {
                         // run outside the tick, which Mono does not fire again while it runs
                         answered = top;
+                        seen.Add(top);
                         Action<Form> action = answers.Dequeue();
                         top.BeginInvoke((MethodInvoker)(() => action(top)));
                     }
@@ -138,6 +141,12 @@ namespace GatewaysEditor.Tests
         {
             Assert.Empty(answers);
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Modal && f.Visible);
+            // disposed now: Mono fails to finalize a form while the test domain unloads
+            foreach (Form form in seen)
+            {
+                form.Dispose();
+            }
+            seen.Clear();
         }
 
         // a private field of one of the editor's objects
