@@ -102,6 +102,28 @@ namespace GatewaysEditor.Tests
         }
 
         [Fact]
+        public void PageUpAndDownStepThroughTheAtlasAndStopAtItsEnds()
+        {
+            Level level = Editor.NewLevel();
+            Map map = MapOf(level);
+            Editor.PickTexture(level, 100, 100); // the first texture of the atlas
+
+            Editor.Key(level, Keys.PageDown);
+            Editor.Place(level, 512, 512, 512, 512);
+            Assert.True(map.IsTypeAtPos(512, 512, "wall"));
+            Editor.Key(level, Keys.PageUp);
+            Editor.Place(level, 520, 512, 520, 512);
+            Assert.False(map.IsTypeAtPos(520, 512, "wall"));
+
+            Editor.PickTexture(level, 320, 2000); // the last one
+            Editor.Key(level, Keys.PageUp);
+            Editor.Key(level, Keys.Back);
+            Editor.Menu("Edit", "Select Last Texture");
+            Editor.Place(level, 530, 512, 530, 512);
+            Assert.False(map.IsTypeAtPos(530, 512, "wall"));
+        }
+
+        [Fact]
         public void CollisionPaintingIsOneUndoStepAStroke()
         {
             Level level = Editor.NewLevel();
