@@ -111,18 +111,14 @@ namespace GatewaysEditor
         uint GetLargestGroupId()
         {
             uint largest = 0;
-            foreach (GameModelTex area in front)
+            for (int b = 0; b < 2; b++)
             {
-                if (area != null)
+                foreach (GameModelTex area in Layer(b == 1))
                 {
-                    largest = Math.Max(largest, area.GetLargestGroupId());
-                }
-            }
-            foreach (GameModelTex area in back)
-            {
-                if (area != null)
-                {
-                    largest = Math.Max(largest, area.GetLargestGroupId());
+                    if (area != null)
+                    {
+                        largest = Math.Max(largest, area.GetLargestGroupId());
+                    }
                 }
             }
             return largest;
