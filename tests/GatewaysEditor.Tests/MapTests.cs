@@ -202,8 +202,9 @@ namespace GatewaysEditor.Tests
         {
             Level level = Editor.NewLevel();
             Map map = MapOf(level);
+            // a wall repeated twice across its area
             Editor.PickTexture(level, 100, 100);
-            Editor.Place(level, 512, 512, 513, 513);
+            Editor.Place(level, 512, 512, 529.5f, 513);
             Editor.PickTexture(level, 950, 50);
             Editor.Place(level, 512, 512, 512, 512);
             Editor.Key(level, Keys.Back);
@@ -218,6 +219,33 @@ namespace GatewaysEditor.Tests
             Assert.Equal(2u, map.HitGroup(new Vector(512 << 16, 512 << 16), false));
             Editor.Menu("Edit", "Undo");
             Assert.Equal(1u, map.HitGroup(new Vector(512 << 16, 512 << 16), false));
+
+            // the wall's two pieces keep their order as it goes behind and in front
+            GameModelTex area = Editor.Field<GameModelTex[,]>(map, "front")[16, 16];
+            string tiles = Polygons(area, 1);
+            Editor.Frame(level, Editor.ScreenX(520.5f), Editor.ScreenY(512.5f), true);
+            Editor.Frame(level, Editor.ScreenX(520.5f), Editor.ScreenY(512.5f), false);
+            Editor.Key(level, Keys.PageDown);
+            Assert.Equal(2u, map.HitGroup(new Vector(512 << 16, 512 << 16), false));
+            Assert.Equal(tiles, Polygons(area, 1));
+            Editor.Key(level, Keys.PageUp);
+            Assert.Equal(tiles, Polygons(area, 1));
+        }
+
+        // the corners of a group's polygons, in their draw order
+        static string Polygons(GameModelTex area, uint group)
+        {
+            VertexPositionTexture[] vertices = Editor.Field<VertexPositionTexture[]>(area, "vertices");
+            uint[] groupids = Editor.Field<uint[]>(area, "groupids");
+            string text = "";
+            for (int i = 0; i < Editor.Field<int>(area, "vert"); i += 4)
+            {
+                if (groupids[i / 4] == group)
+                {
+                    text += vertices[i].Position.X + "," + vertices[i].Position.Y + " ";
+                }
+            }
+            return text;
         }
 
         [Fact]

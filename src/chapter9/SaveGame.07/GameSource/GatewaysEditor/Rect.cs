@@ -234,6 +234,7 @@ namespace GatewaysEditor
                     if (groupids[i / 4] == group && group2 != -1)
                     {
                         MovePoly(i, group2);
+                        group2 += 4;
                     }
                 }
             }
@@ -249,6 +250,7 @@ namespace GatewaysEditor
                     if (groupids[i / 4] == group && group2 != -1)
                     {
                         MovePoly(i, group2);
+                        group2 -= 4;
                     }
                 }
             }
