@@ -55,7 +55,8 @@ namespace GatewaysEditor.Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Environment.SetEnvironmentVariable("GATEWAYS_STEAM_DIR", folder);
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            // the default preview image is found beside the program, whatever the working folder
+            Environment.CurrentDirectory = Path.GetTempPath();
             Level level = Editor.NewLevel();
             Editor.Menu("Objects", "Interactable", "Add Orb");
 

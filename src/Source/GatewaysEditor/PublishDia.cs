@@ -159,7 +159,7 @@ namespace GatewaysEditor
 					}
 					else
 					{
-						f = new FileStream("defaulticon.jpg", FileMode.Open);
+						f = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "defaulticon.jpg"), FileMode.Open);
 					}
 				}
 				catch (Exception)
