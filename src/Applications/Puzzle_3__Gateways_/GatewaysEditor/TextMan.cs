@@ -109,7 +109,7 @@ namespace GatewaysEditor
                         newstr = LineSplit(spliteachreturn[i], splitcount);
                         size = ContentStore.gamefont.MeasureString(newstr);
                     }
-                    while (size.X > maxwidth);
+                    while (size.X > maxwidth && splitcount < spliteachreturn[i].Split(' ').Length);
                     spliteachreturn[i] = newstr;
                 }
                 else
@@ -157,7 +157,7 @@ namespace GatewaysEditor
         {
             string text = "";
             for (int i = 0; i < lines.Length; i++)
-                text += lines[i];
+                text += (i > 0 ? "\n" : "") + lines[i];
             return text;
         }
 
@@ -260,6 +260,10 @@ namespace GatewaysEditor
                     }
                 }
             }
+
+            // no space to split at
+            if (contractbreak == -1 && expandbreak == -1)
+                return line;
 
             // pick best spot
             if (Math.Abs(contractX - contractrem) < Math.Abs(expandX - expandrem))
