@@ -147,7 +147,7 @@ namespace GatewaysEditor
         {
             float x = (vertices[p].TextureCoordinate.X + vertices[p + 3].TextureCoordinate.X) / 2;
             float y = (vertices[p].TextureCoordinate.Y + vertices[p + 3].TextureCoordinate.Y) / 2;
-            TexObject texrect = TexSelect.GetTexAtCoords((int)(x * 2048), (int)(y * 2048));
+            TexObject texrect = TexSelect.GetTexAtCoords((int)(x * TexSelect.TexSize), (int)(y * TexSelect.TexSize));
             if (texrect != null)
             {
                 return texrect.name;
@@ -158,7 +158,7 @@ namespace GatewaysEditor
  
         public bool BuildGroupList(List<uint> list, uint group)
         {
-            int index = 0;
+            int insertat = 0;
             bool found = false;
             for (int i = 0; i < vert; i += 4)
             {
@@ -173,84 +173,84 @@ namespace GatewaysEditor
             }
             for (int i = 0; i < vert; i += 4)
             {
-                bool c = false;
+                bool touchesgroup = false;
                 for (int j = 0; j < vert; j += 4)
                 {
                     if (groupids[j / 4] == group && Intersect(i, j))
                     {
-                        c = true;
+                        touchesgroup = true;
                     }
                 }
-                if (c)
+                if (touchesgroup)
                 {
                     uint newgroup = groupids[i / 4];
                     int find = list.IndexOf(newgroup);
                     if (find != -1)
                     {
-                        if (index <= find)
+                        if (insertat <= find)
                         {
-                            index = find + 1;
+                            insertat = find + 1;
                         }
                     }
                     else
                     {
-                        list.Insert(index++, newgroup);
+                        list.Insert(insertat++, newgroup);
                     }
                 }
             }
             return true;
         }
 
-        public bool ChangeLayer(List<uint> list, uint group, bool back)
+        public bool ChangeLayer(List<uint> list, uint group, bool behind)
         {
-            int index = list.IndexOf(group);
+            int pos = list.IndexOf(group);
             uint movegroup; 
-            if (back)
+            if (behind)
             {
-                if (index == 0)
+                if (pos == 0)
                 {
                     return false;
                 }
-                movegroup = list[index - 1];
+                movegroup = list[pos - 1];
             }
             else
             {
-                if (index == list.Count - 1)
+                if (pos == list.Count - 1)
                 {
                     return false;
                 }
-                movegroup = list[index + 1];
+                movegroup = list[pos + 1];
             }          
 
-            if (back)
+            if (behind)
             {
-                int group2 = -1;
+                int target = -1;
                 for (int i = 0; i < vert; i += 4)
                 {
-                    if (groupids[i / 4] == movegroup && group2 == -1)
+                    if (groupids[i / 4] == movegroup && target == -1)
                     {
-                        group2 = i;
+                        target = i;
                     }
-                    if (groupids[i / 4] == group && group2 != -1)
+                    if (groupids[i / 4] == group && target != -1)
                     {
-                        MovePoly(i, group2);
-                        group2 += 4;
+                        MovePoly(i, target);
+                        target += 4;
                     }
                 }
             }
             else
             {
-                int group2 = -1;
+                int target = -1;
                 for (int i = vert - 4; i >= 0; i -= 4)
                 {
-                    if (groupids[i / 4] == movegroup && group2 == -1)
+                    if (groupids[i / 4] == movegroup && target == -1)
                     {
-                        group2 = i;
+                        target = i;
                     }
-                    if (groupids[i / 4] == group && group2 != -1)
+                    if (groupids[i / 4] == group && target != -1)
                     {
-                        MovePoly(i, group2);
-                        group2 -= 4;
+                        MovePoly(i, target);
+                        target -= 4;
                     }
                 }
             }
@@ -402,7 +402,7 @@ namespace GatewaysEditor
                
                     float x = (texstl.X + texsbr.X) / 2;
                     float y = (texstl.Y + texsbr.Y) / 2;
-                    TexObject texrect = TexSelect.GetTexAtCoords((int)(x * 2048), (int)(y * 2048));
+                    TexObject texrect = TexSelect.GetTexAtCoords((int)(x * TexSelect.TexSize), (int)(y * TexSelect.TexSize));
                     if (texrect != null && texrect.name == type)
                     {
                         return true;
@@ -413,10 +413,10 @@ namespace GatewaysEditor
             return false;
         }
 
-        public void GetObjBound(int vert, out Vector2 tl, out Vector2 br)
+        public void GetObjBound(int first, out Vector2 tl, out Vector2 br)
         {
-            tl.X = vertices[vert].Position.X; tl.Y = vertices[vert].Position.Y;
-            br.X = vertices[vert + 3].Position.X; br.Y = vertices[vert + 3].Position.Y;
+            tl.X = vertices[first].Position.X; tl.Y = vertices[first].Position.Y;
+            br.X = vertices[first + 3].Position.X; br.Y = vertices[first + 3].Position.Y;
         }
         
         //RENDER
@@ -463,12 +463,12 @@ namespace GatewaysEditor
             
             for (int i = 0; i < vert; ++i)
             {
-                float x1 = reader.ReadSingle();
-                float y1 = reader.ReadSingle();
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
                 float u = reader.ReadSingle();
                 float v = reader.ReadSingle(); 
                 
-                vertices[i].Position = new Vector3(x1, y1, 0);
+                vertices[i].Position = new Vector3(x, y, 0);
                 vertices[i].TextureCoordinate = new Vector2(u, v);
             }
 
