@@ -19,9 +19,9 @@ namespace GatewaysEditor
         }
         static void FindInitialEdges(Map map, CollideMap collidemap)
         {
-            for (int mv = 0; mv < 1024; mv++)
+            for (int mv = 0; mv < Map.SIZE; mv++)
             {
-                for (int mh = 0; mh < 1024; mh++)
+                for (int mh = 0; mh < Map.SIZE; mh++)
                 {
                     if (map.IsTypeAtPos(mh, mv, "wall"))
                     {
@@ -132,8 +132,8 @@ namespace GatewaysEditor
                     if (creating || created)
                         return;
                     creating = true;
-                    for (int add = 0; add < abovethis.Count; add++)
-                        abovethis[add].CreateEdge(map, !hor);
+                    for (int i = 0; i < abovethis.Count; i++)
+                        abovethis[i].CreateEdge(map, !hor);
                     TexObject tex;
                     if (metal)
                         tex = TexSelect.metal;
@@ -204,11 +204,11 @@ namespace GatewaysEditor
             {
                 this.hor = hor;
             }
-            public bool Exists(int position, int value, bool up)
+            public bool Exists(int position, int value, bool upleft)
             {
                 for (int i = 0; i < edges.Count; i++)
                 {
-                    if(edges[i].IsIn(position,value,up))
+                    if(edges[i].IsIn(position,value,upleft))
                         return true;
                 }
                 return false;
@@ -235,12 +235,12 @@ namespace GatewaysEditor
             {
                 for (int curedge = 0; curedge < edges.Count; curedge++)
                 {
-                    Edge ecopy = edges[curedge];
+                    Edge current = edges[curedge];
                     if (edges[curedge].basic)
                     {
                         if (edges[curedge].metal)
                         {
-                            EdgesFromEdge(map, otheredges, ecopy);
+                            EdgesFromEdge(map, otheredges, current);
                         }
                         else
                         {
@@ -272,7 +272,7 @@ namespace GatewaysEditor
                             }
                             if(!matched)
                                 ExtendEdge(map, otheredges, curedge, true);
-                            curedge = edges.IndexOf(ecopy);
+                            curedge = edges.IndexOf(current);
                         }
                         if ((hor && map.IsTypeAtPos(edges[curedge].v1 + 1, edges[curedge].position, "wall"))
                             || (!hor && map.IsTypeAtPos(edges[curedge].position, edges[curedge].v1 + 1, "wall")))
@@ -301,9 +301,9 @@ namespace GatewaysEditor
                             }
                             if(!matched)
                                 ExtendEdge(map, otheredges, curedge, false);
-                            curedge = edges.IndexOf(ecopy);
+                            curedge = edges.IndexOf(current);
                         }
-                        EdgesFromEdge(map, otheredges, ecopy);
+                        EdgesFromEdge(map, otheredges, current);
                         edges[curedge].basic = false;
                         }
                     }
@@ -321,11 +321,11 @@ namespace GatewaysEditor
                     int cnt = dist / JOIN_EXTEND;
                     if (cnt == 0)
                         break;
-                    int rnd = v0 + dist / (cnt + 1);
-                    rnd += Global.rnd.Next(13) - 6;
-                    Edge newedge = otheredges.SpawnNewEdge(map, this, rnd, edge.position, Global.rnd.Next(2) == 0, !edge.upleft, edge.upleft);
+                    int crosspos = v0 + dist / (cnt + 1);
+                    crosspos += Global.rnd.Next(13) - 6;
+                    Edge newedge = otheredges.SpawnNewEdge(map, this, crosspos, edge.position, Global.rnd.Next(2) == 0, !edge.upleft, edge.upleft);
                     edge.Above(newedge);
-                    v0 = rnd + 1;
+                    v0 = crosspos + 1;
                 }
 
             }
@@ -373,9 +373,9 @@ namespace GatewaysEditor
                         }
                         return;
                     }
-                    bool mup;
+                    bool newupleft;
                     var rmatched = otheredges.MatchEdge(map, this, edges[edge].v0 - (mindist - 1),
-                        edges[edge].v0 - 4, edges[edge].position,out mup);
+                        edges[edge].v0 - 4, edges[edge].position,out newupleft);
                     if (rmatched != null)
                     {
                         edges[edge].v0 = rmatched.Value;
@@ -383,16 +383,16 @@ namespace GatewaysEditor
                     else
                     {
                         edges[edge].v0 -= 4 + Global.rnd.Next(mindist - 6);
-                        mup = Global.rnd.Next(2) == 0;
+                        newupleft = Global.rnd.Next(2) == 0;
                     }
                     int nvalue = edges[edge].v0;
-                    if (!mup)
+                    if (!newupleft)
                         edges[edge].v0++;
                     else
                         edges[edge].half0 = true;
                     Edge curedge = edges[edge];
-                    Edge newedge = otheredges.SpawnNewEdge(map, this, nvalue, edges[edge].position, mup, true, true);
-                    if (mup)
+                    Edge newedge = otheredges.SpawnNewEdge(map, this, nvalue, edges[edge].position, newupleft, true, true);
+                    if (newupleft)
                         newedge.Above(curedge);
                 }
                 else
@@ -436,9 +436,9 @@ namespace GatewaysEditor
                         }
                         return;
                     }
-                    bool mup;
+                    bool newupleft;
                     var rmatched = otheredges.MatchEdge(map, this, edges[edge].v1 + 4,
-                        edges[edge].v1 + (mindist - 1), edges[edge].position, out mup);
+                        edges[edge].v1 + (mindist - 1), edges[edge].position, out newupleft);
                     if (rmatched != null)
                     {
                         edges[edge].v1 = rmatched.Value;
@@ -446,23 +446,23 @@ namespace GatewaysEditor
                     else
                     {
                         edges[edge].v1 += 4 + Global.rnd.Next(mindist - 6);
-                        mup = Global.rnd.Next(2) == 0;
+                        newupleft = Global.rnd.Next(2) == 0;
                     }
                     int nvalue = edges[edge].v1;
-                    if (mup)
+                    if (newupleft)
                         edges[edge].v1--;
                     else
                         edges[edge].half1 = true;
                     Edge curedge = edges[edge];
-                    Edge newedge = otheredges.SpawnNewEdge(map, this, nvalue, edges[edge].position, mup, true, true);
-                    if (!mup)
+                    Edge newedge = otheredges.SpawnNewEdge(map, this, nvalue, edges[edge].position, newupleft, true, true);
+                    if (!newupleft)
                         newedge.Above(curedge);
                 }
             }
             int? MatchEdge(Map map, Edges otheredges, int pos0, int pos1, int value, out bool newupleft)
             {
-                List<int> poss = new List<int>();
-                List<int> dists = new List<int>();
+                List<int> candidates = new List<int>();
+                List<int> weights = new List<int>();
                 int mid = (pos0 + pos1) / 2;
                 for (int pos = pos0; pos <= pos1; pos++)
                 {
@@ -477,8 +477,8 @@ namespace GatewaysEditor
                                     continue;
                                 int dist = Math.Abs(mid - pos);
                                 dist += value - edges[edge].v1;
-                                poss.Add(edge);
-                                dists.Add(30 - dist + Global.rnd.Next(10));
+                                candidates.Add(edge);
+                                weights.Add(30 - dist + Global.rnd.Next(10));
                             }
                             if (edges[edge].v0 > value && edges[edge].v0 < value + JOIN_EXTEND)
                             {
@@ -487,24 +487,24 @@ namespace GatewaysEditor
                                 {
                                     int dist = Math.Abs(mid - pos);
                                     dist += edges[edge].v0 - value;
-                                    poss.Add(edge);
-                                    dists.Add(30 - dist + Global.rnd.Next(10));
+                                    candidates.Add(edge);
+                                    weights.Add(30 - dist + Global.rnd.Next(10));
                                 }
                             }
                         }
                     }
                 }
                 int tot = 0;
-                for (int i = 0; i < dists.Count; i++)
+                for (int i = 0; i < weights.Count; i++)
                 {
-                    tot += dists[i];
+                    tot += weights[i];
                 }
                 int rnd = Global.rnd.Next(tot);
-                for (int i = 0; i < dists.Count; i++)
+                for (int i = 0; i < weights.Count; i++)
                 {
-                    if (rnd < dists[i])
+                    if (rnd < weights[i])
                     {
-                        Edge edge = edges[poss[i]];
+                        Edge edge = edges[candidates[i]];
                         if (edge.v1 < value)
                             edge.half1 = false;
                         else
@@ -512,7 +512,7 @@ namespace GatewaysEditor
                         newupleft = edge.upleft;
                         return edge.position;
                     }
-                    rnd -= dists[i];
+                    rnd -= weights[i];
                 }
                 newupleft = false;
                 return null;
