@@ -39,13 +39,13 @@ namespace GatewaysEditor
 
 			set
 			{
-				string[] funcors = value.Split(new string[] {"||"}, StringSplitOptions.RemoveEmptyEntries);
+				string[] orterms = value.Split(new string[] {"||"}, StringSplitOptions.RemoveEmptyEntries);
 				List<List<ActivatedObj>> newactivators = new List<List<ActivatedObj>>();
 
-				for(int i = 0; i < funcors.Length; i++)
+				for(int i = 0; i < orterms.Length; i++)
 				{
-					funcors[i] = funcors[i].Trim(new char[] {' ', '(', ')'});
-					newactivators.Add(StringToList(funcors[i]));
+					orterms[i] = orterms[i].Trim(new char[] {' ', '(', ')'});
+					newactivators.Add(StringToList(orterms[i]));
 				}
 
 				activators = newactivators;
@@ -144,13 +144,13 @@ namespace GatewaysEditor
 		{
 			base.Load(reader);
 
-			int size1 = reader.ReadInt32();
-			for(int i = 0; i < size1; i++)
+			int groupcount = reader.ReadInt32();
+			for(int i = 0; i < groupcount; i++)
 			{
 				List<ActivatedObj> list = new List<ActivatedObj>();
 
-				int size2 = reader.ReadInt32();
-				for(int j = 0; j < size2; j++)
+				int termcount = reader.ReadInt32();
+				for(int j = 0; j < termcount; j++)
 				{
 					ActivatedObj obj = new ActivatedObj();
 					obj.id = reader.ReadInt32();

@@ -14,7 +14,7 @@ namespace GatewaysEditor
 			Timed
 		};
 
-		public Activator.ActivatorType switchtype;
+		public ActivatorType switchtype;
 		public int param1;
 
 
@@ -41,7 +41,7 @@ namespace GatewaysEditor
 		{
 			base.Load(reader);
 
-			switchtype = (Activator.ActivatorType)reader.ReadInt32();
+			switchtype = (ActivatorType)reader.ReadInt32();
 			param1 = reader.ReadInt32();
 		}
 	}

@@ -12,14 +12,14 @@ namespace GatewaysEditor
 			Table
 		};
 		
-		public DryIce.Position postype;
+		public Position postype;
 
 		public DryIce(ObjectType type, BinaryReader reader) : base(type, reader)
 		{
 		}
 
 
-		public DryIce(ObjectType type, DryIce.Position postype) : base(type)
+		public DryIce(ObjectType type, Position postype) : base(type)
 		{
 			this.postype = postype;
 		}
@@ -35,7 +35,7 @@ namespace GatewaysEditor
 		public override void Load(BinaryReader reader)
 		{
 			base.Load(reader);
-			postype = (DryIce.Position)reader.ReadInt32();
+			postype = (Position)reader.ReadInt32();
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace GatewaysEditor
 			Mouse
 		}
 
-		public Enemy.EnemyType enemytype;
+		public EnemyType enemytype;
 		public int body;
 		public int speed = 8192;
 		public int param1;
@@ -38,11 +38,11 @@ namespace GatewaysEditor
 			Vector2 screen = map.WorldToScreen(Centre);
 			GameTex character = ContentStore.enemycharacter[(int)enemytype];
 			GameTex feet = ContentStore.enemybase[body];
-			GameTex body1 = ContentStore.enemybody[0];
+			GameTex bodytex = ContentStore.enemybody[0];
 			float texscale = map.Scale * scale / 65536f;
 
 			character.Draw(batch, screen, Color.White, Global.AngleFromDirn(Up), character.Centre, texscale, 0, 0);
-			body1.Draw(batch, screen, Color.White, Global.AngleFromDirn(Up), body1.Centre, texscale, 0, 0);
+			bodytex.Draw(batch, screen, Color.White, Global.AngleFromDirn(Up), bodytex.Centre, texscale, 0, 0);
 			feet.Draw(batch, screen, Color.White, Global.AngleFromDirn(Up), feet.Centre, texscale, 0, 0);
 		}
 
@@ -64,7 +64,7 @@ namespace GatewaysEditor
 		public override void Load(BinaryReader reader)
 		{
 			base.Load(reader);
-			enemytype = (Enemy.EnemyType)reader.ReadInt32();
+			enemytype = (EnemyType)reader.ReadInt32();
 			body = reader.ReadInt32();
 			speed = reader.ReadInt32();
 			param1 = reader.ReadInt32();

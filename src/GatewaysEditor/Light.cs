@@ -16,7 +16,7 @@ namespace GatewaysEditor
 
 		public float strength = 20;
 		public Color color = Color.White;
-		public Light.ActiveType activetype;
+		public ActiveType activetype;
 
 
 		public Light(ObjectType type, BinaryReader reader) : base(type, reader)
@@ -46,10 +46,10 @@ namespace GatewaysEditor
 			base.Load(reader);
 
 			strength = reader.ReadSingle();
-			activetype = (Light.ActiveType)reader.ReadInt32();
+			activetype = (ActiveType)reader.ReadInt32();
 
 			byte r = reader.ReadByte(), g = reader.ReadByte(), b = reader.ReadByte();
-			color = new Color((int)r, (int)g, (int)b);
+			color = new Color(r, g, b);
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace GatewaysEditor
 			Horizontal
 		};
 
-		public Platform.MoveType platformtype;
+		public MoveType platformtype;
 		public int maindist;
 		public int changedist;
 		public int speed = 16384;
@@ -45,7 +45,7 @@ namespace GatewaysEditor
 		{
 			base.Load(reader);
 
-			platformtype = (Platform.MoveType)reader.ReadInt32();
+			platformtype = (MoveType)reader.ReadInt32();
 			maindist = reader.ReadInt32();
 			changedist = reader.ReadInt32();
 			speed = reader.ReadInt32();
