@@ -33,13 +33,13 @@ namespace GatewaysEditor
 				this.CommittedPublishedFileUpdate);
 
 			this.publishedfileids = new List<ulong>();
-			this.enumerateid = 0;
+			this.enumeratestart = 0;
 			
 			Steam.C_SteamRemoteStorage_EnumerateUserPublishedFiles(0, this.eupfcb);
 		}
 		
 		List<ulong> publishedfileids;
-		int enumerateid;
+		int enumeratestart;
 		unsafe private void EnumeratedUserPublishedFiles(
 			uint result,
 			ref Steam.FileList list)
@@ -54,11 +54,11 @@ namespace GatewaysEditor
 				publishedfileids.Add(list.m_rgPublishedFileId[i]);
 			}
 			
-			this.enumerateid += 50;
-			if (this.enumerateid < list.m_nTotalResultCount)
+			this.enumeratestart += 50;
+			if (this.enumeratestart < list.m_nTotalResultCount)
 			{
 				Steam.C_SteamRemoteStorage_EnumerateUserPublishedFiles(
-					this.enumerateid, this.eupfcb);
+					this.enumeratestart, this.eupfcb);
 			}
 			else
 			{
@@ -208,11 +208,11 @@ namespace GatewaysEditor
 		private Steam.PublishWorkshopFile_Callback pwfcb;
 		private Steam.CommitPublishedFileUpdate_Callback cpfucb;
 		
-		private void FileShared(uint success, ulong filehandle)
+		private void FileShared(uint result, ulong filehandle)
 		{
-			if (success != 1)
+			if (result != 1)
 			{
-				this.Error("Upload unsuccessful (code " + success + ")");
+				this.Error("Upload unsuccessful (code " + result + ")");
 				return;
 			}
 			
@@ -284,15 +284,15 @@ namespace GatewaysEditor
 			}
 		}
 		
-		private void FilePublished(uint success, ulong filehandle)
+		private void FilePublished(uint result, ulong publishedfileid)
 		{
-			if (success != 1)
+			if (result != 1)
 			{
-				this.Error("Publishing unsuccessful (code " + success + ")");
+				this.Error("Publishing unsuccessful (code " + result + ")");
 				return;
 			}
 			
-			this.existingfile = filehandle;
+			this.existingfile = publishedfileid;
 			
 			this.ProgressText.Text = "Level Published!";
 			this.ResetButtons();

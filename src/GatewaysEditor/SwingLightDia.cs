@@ -27,9 +27,9 @@ namespace GatewaysEditor
 
         private void Ok_Click(object sender, EventArgs e)
         {
-            float str, swingdist, swingspeed;
+            float strength, swingdist, swingspeed;
             int r, g, b;
-            if (!float.TryParse(this.StrengthText.Text, out str) || str<0 || str >50)
+            if (!float.TryParse(this.StrengthText.Text, out strength) || strength<0 || strength >50)
             {
                 MessageBox.Show("Strength should be a numerical value between 0 and 50");
                 return;
@@ -60,7 +60,7 @@ namespace GatewaysEditor
                 return;
             }
             this.light.activetype = (Light.ActiveType)(ActiveTypeCombo.SelectedIndex);
-            this.light.strength = str;
+            this.light.strength = strength;
             this.light.color = new Color(r,g,b);
             this.light.swingdist = MathHelper.ToRadians(swingdist);
             this.light.swingspeed = swingspeed;

@@ -44,8 +44,8 @@ namespace GatewaysEditor
 
         public delegate void EnumerateUserPublishedFiles_Callback(uint result, ref FileList list);
         public delegate void GetPublishedFileDetails_Callback(uint result, ref FileInfo info);
-        public delegate void FileShare_Callback(uint success, ulong filehandle);
-        public delegate void PublishWorkshopFile_Callback(uint success, ulong filehandle);
+        public delegate void FileShare_Callback(uint result, ulong filehandle);
+        public delegate void PublishWorkshopFile_Callback(uint result, ulong publishedfileid);
         public delegate void CommitPublishedFileUpdate_Callback(uint result);
 
         private class Item
