@@ -76,8 +76,7 @@ namespace GatewaysEditor {
 
         void Window_ClientSizeChanged(object sender, EventArgs e)
         {
-            Viewport viewPort = Global.graphics.GraphicsDevice.Viewport;
-            Global.screenWidth = viewPort.Width;
+            Global.screenWidth = Global.graphics.GraphicsDevice.Viewport.Width;
             Global.screenHeight = Global.graphics.GraphicsDevice.Viewport.Height;
 
             Global.projection = Matrix.CreateOrthographic(Global.screenWidth, -Global.screenHeight, -1, 1);
@@ -394,13 +393,13 @@ namespace GatewaysEditor {
 
         void File_Open(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            openFileDialog1.Filter = "Gateways level (*.gws)|*.gws";
-            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            OpenFileDialog openDialog = new OpenFileDialog();
+            openDialog.Filter = "Gateways level (*.gws)|*.gws";
+            if (openDialog.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
-                    Level = new Level(openFileDialog1.FileName);
+                    Level = new Level(openDialog.FileName);
                     UndoQueue.Clear();
                 }
                 catch (Exception)
@@ -420,12 +419,12 @@ namespace GatewaysEditor {
         
         void File_SaveAs(object sender, EventArgs e)
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.InitialDirectory = FindGatewaysDirectory();
-            saveFileDialog1.Filter = "Gateways level (*.gws)|*.gws";
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            SaveFileDialog saveDialog = new SaveFileDialog();
+            saveDialog.InitialDirectory = FindGatewaysDirectory();
+            saveDialog.Filter = "Gateways level (*.gws)|*.gws";
+            if (saveDialog.ShowDialog() == DialogResult.OK)
             {
-                Level.Save(saveFileDialog1.FileName);
+                Level.Save(saveDialog.FileName);
             }
         }
 
@@ -750,31 +749,31 @@ namespace GatewaysEditor {
         private void DrawInfo()
         {
             Color color = Color.Red;
-            float t = 50;
+            float spacing = 50;
 
             Vector2 pos = new Vector2(100, 100);
             TextMan.DrawText(batch, pos, "Hold down space and click-drag to scroll", color, 1, 0, TextMan.DrawFlags.None, true);
             
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "Press S to save", color, 1, 0, TextMan.DrawFlags.None, true);
 
-            pos.Y += t * 2;
+            pos.Y += spacing * 2;
             TextMan.DrawText(batch, pos, "F1 - Select texture", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "    When placing texture use arrow keys to change orientation and press backspace to cancel.", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "F2 - Toggle background/foreground", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "F3 - Check collision tiles", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "F5 - Toggle big grid", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "F6 - Toggle small grid", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "F7 - Toggle collision map", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "    In collision mode press C to cycle between", color, 1, 0, TextMan.DrawFlags.None, true);
-            pos.Y += t;
+            pos.Y += spacing;
             TextMan.DrawText(batch, pos, "    'Normal', 'Metal', 'Deadly' and 'Small area' collision tile", color, 1, 0, TextMan.DrawFlags.None, true);
             
         }

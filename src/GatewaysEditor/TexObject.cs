@@ -71,8 +71,8 @@ namespace GatewaysEditor
             if (!vtile)
                 ay = Global.LongMultiply(rect.Height << 11, opts.scale.y);
             if (!rotate || opts.rotate == 0 || opts.rotate == 2)
-                return new Vector2((float)ax / 65536.0f, (float)ay / 65536.0f);
-            return new Vector2((float)ay / 65536.0f, (float)ax / 65536.0f);
+                return new Vector2(ax / 65536.0f, ay / 65536.0f);
+            return new Vector2(ay / 65536.0f, ax / 65536.0f);
         }
         public bool HTile
         {

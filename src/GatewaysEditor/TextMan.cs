@@ -128,27 +128,26 @@ namespace GatewaysEditor
 
         public static string[] NewLinesToArray(string text)
         {
-            string[] items;
-            long newlines = 1;
+            long linecount = 1;
             for (int i = 0; i < text.Length; i++)
             {
-                if (text[i] == '\n') newlines++;
+                if (text[i] == '\n') linecount++;
             }
-            items = new string[newlines];
-            int num = 0;
+            string[] items = new string[linecount];
+            int line = 0;
             int findreturn;
             do
             {
                 findreturn = text.IndexOf('\n');
                 if (findreturn != -1)
                 {
-                    items[num] = text.Substring(0, findreturn);
+                    items[line] = text.Substring(0, findreturn);
                     text = text.Substring(findreturn + 1, text.Length - (findreturn + 1));
-                    num++;
+                    line++;
                 }
             }
             while (findreturn != -1);
-            items[num] = text;
+            items[line] = text;
 
             return items;
         }
