@@ -19,8 +19,8 @@ namespace GatewaysEditor
                 if (this.srcrect.HasValue)
                 {
                     float x, y;
-                    x = (float)this.srcrect.Value.Left / (float)this.tex.Width;
-                    y = (float)this.srcrect.Value.Top / (float)this.tex.Height;
+                    x = (float)this.srcrect.Value.Left / this.tex.Width;
+                    y = (float)this.srcrect.Value.Top / this.tex.Height;
                     return new Vector2(x, y);
                 }
                 return Vector2.Zero;
@@ -33,8 +33,8 @@ namespace GatewaysEditor
                 if (this.srcrect.HasValue)
                 {
                     float x, y;
-                    x = (float)this.srcrect.Value.Right / (float)this.tex.Width;
-                    y = (float)this.srcrect.Value.Bottom / (float)this.tex.Height;
+                    x = (float)this.srcrect.Value.Right / this.tex.Width;
+                    y = (float)this.srcrect.Value.Bottom / this.tex.Height;
                     return new Vector2(x, y);
                 }
                 return Vector2.One;
@@ -67,9 +67,7 @@ namespace GatewaysEditor
             for (y = 0; y < r.Height; y++)
                 for (x = 0; x < r.Width; x++)
                 {
-                    Color c = texdata[(r.Top + y) * tex.Width + (r.Left + x)];
-                    data[y * r.Width + x] = c;
-                    
+                    data[y * r.Width + x] = texdata[(r.Top + y) * tex.Width + (r.Left + x)];
                 }
         }
 
@@ -129,7 +127,7 @@ namespace GatewaysEditor
     {
         Texture2D[] imgs;
         Rectangle[] rects;
-        int mulx, muly;
+        int framewidth, frameheight;
         bool gappy;
 
         public Texture2D Tex { get { return imgs[0]; } }
@@ -163,8 +161,8 @@ namespace GatewaysEditor
                 this.gridy = -gridy;
                 this.gappy = true;
             }
-            this.mulx = this.imgs[0].Width / this.gridx;
-            this.muly = this.imgs[0].Height / this.gridy;
+            this.framewidth = this.imgs[0].Width / this.gridx;
+            this.frameheight = this.imgs[0].Height / this.gridy;
         }
 
         public GameTexStrip(ContentManager content, string file, Rectangle[] rects)
@@ -194,7 +192,7 @@ namespace GatewaysEditor
                 {
                     int sx = frame % this.gridx;
                     int sy = frame / this.gridx;
-                    Rectangle r = new Rectangle(sx * this.mulx, sy * this.muly, this.mulx, this.muly);
+                    Rectangle r = new Rectangle(sx * this.framewidth, sy * this.frameheight, this.framewidth, this.frameheight);
                     if (this.gappy)
                     {
                         r.X += 1;

@@ -205,9 +205,9 @@ namespace GatewaysEditor
             int drawheight = Global.screenHeight - 64;
 
             if (drawwidth > drawheight)
-                scale = (float)drawheight / (float)tex.Height;
+                scale = (float)drawheight / tex.Height;
             else
-                scale = (float)drawwidth / (float)tex.Width;
+                scale = (float)drawwidth / tex.Width;
         }
 
         public static void ExportMapObjects()
@@ -217,16 +217,16 @@ namespace GatewaysEditor
             tex.GetData(texdata);
             for (int i = 0; i < objects.Count; i++)
             {
-                Texture2D objectdata = new Texture2D(Global.graphics.GraphicsDevice, objects[i].Width, objects[i].Height);
+                Texture2D objecttex = new Texture2D(Global.graphics.GraphicsDevice, objects[i].Width, objects[i].Height);
                 Color[] objectcolors = new Color[objects[i].Width * objects[i].Height];
                 for (int y = 0; y < objects[i].Height; y++)
                     for (int x = 0; x < objects[i].Width; x++)
                         objectcolors[y * objects[i].Width + x] = texdata[(objects[i].rect.Y + y) * tex.Width + (objects[i].rect.X + x)];
                 // Now SetData
-                objectdata.SetData(objectcolors);
+                objecttex.SetData(objectcolors);
                 // Now write it out...
                 FileStream fs = new FileStream("C:\\Projects\\Gateways\\art\\MapObjects\\" + i.ToString("0000") + ".png", FileMode.Create, FileAccess.Write, FileShare.Write);
-                objectdata.SaveAsPng(fs, objects[i].Width, objects[i].Height);
+                objecttex.SaveAsPng(fs, objects[i].Width, objects[i].Height);
                 fs.Close();
                 fs.Dispose();
             }
@@ -311,24 +311,24 @@ namespace GatewaysEditor
             effect.CurrentTechnique.Passes[0].Apply();
             main.Render();
 
-            RenderSelected();
+            RenderHovered();
         }
 
-        public static void RenderSelected()
+        public static void RenderHovered()
         {
             if (!hoverobj.HasValue) return;
             effect.TextureEnabled = false;
             effect.VertexColorEnabled = true;
             effect.CurrentTechnique.Passes[0].Apply();
             // Render the last object in the list that we're hovering over
-            TexObject w = objects[hoverobj.Value];
+            TexObject hovered = objects[hoverobj.Value];
             // Top, right, bottom, left, then back to top to finish
             VertexPositionColor[] v = new VertexPositionColor[5];
-            v[0] = new VertexPositionColor(new Vector3(w.rect.Left, w.rect.Top, 0), Color.White);
-            v[1] = new VertexPositionColor(new Vector3(w.rect.Right, w.rect.Top, 0), Color.White);
-            v[2] = new VertexPositionColor(new Vector3(w.rect.Right, w.rect.Bottom, 0), Color.White);
-            v[3] = new VertexPositionColor(new Vector3(w.rect.Left, w.rect.Bottom, 0), Color.White);
-            v[4] = new VertexPositionColor(new Vector3(w.rect.Left, w.rect.Top, 0), Color.White);
+            v[0] = new VertexPositionColor(new Vector3(hovered.rect.Left, hovered.rect.Top, 0), Color.White);
+            v[1] = new VertexPositionColor(new Vector3(hovered.rect.Right, hovered.rect.Top, 0), Color.White);
+            v[2] = new VertexPositionColor(new Vector3(hovered.rect.Right, hovered.rect.Bottom, 0), Color.White);
+            v[3] = new VertexPositionColor(new Vector3(hovered.rect.Left, hovered.rect.Bottom, 0), Color.White);
+            v[4] = new VertexPositionColor(new Vector3(hovered.rect.Left, hovered.rect.Top, 0), Color.White);
             Global.graphics.GraphicsDevice.DrawUserPrimitives(PrimitiveType.LineStrip, v, 0, 4);
         }
     }
