@@ -280,7 +280,7 @@ namespace GatewaysEditor
                 {
                     stroke = new Dictionary<int, TileType>();
                 }
-                int x = pos.x >> 16, y = pos.y >> 16;
+                int x = pos.MainX, y = pos.MainY;
                 if (x >= 0 && y >= 0 && x < Map.SIZE && y < Map.SIZE)
                 {
                     if (!stroke.ContainsKey(x * Map.SIZE + y))
@@ -571,8 +571,8 @@ namespace GatewaysEditor
             }
             if (grid == Map.GridType.Mega)
             {
-                Texture2D tiles = copymode ? ContentStore.copygrid : ContentStore.megagrid;
-                map.RenderGrid(batch, tiles, tiles.Width / 32);
+                Texture2D gridtex = copymode ? ContentStore.copygrid : ContentStore.megagrid;
+                map.RenderGrid(batch, gridtex, gridtex.Width / 32);
             }
             if (collideon)
             {
