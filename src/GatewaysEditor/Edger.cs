@@ -241,6 +241,7 @@ namespace GatewaysEditor
                         if (edges[curedge].metal)
                         {
                             EdgesFromEdge(map, otheredges, current);
+                            curedge = edges.IndexOf(current);
                         }
                         else
                         {
@@ -254,16 +255,17 @@ namespace GatewaysEditor
                                 {
                                     if(otheredges.edges[matchcheck].basic && !otheredges.edges[matchcheck].metal)
                                     {
+                                        Edge match = otheredges.edges[matchcheck];
                                         if (otheredges.edges[matchcheck].position == edges[curedge].v0 - 1 && otheredges.edges[matchcheck].v0 == edges[curedge].position + 1)
                                         {
                                             otheredges.ExtendEdge(map, this, matchcheck, true);
-                                            otheredges.EdgesFromEdge(map,this,otheredges.edges[matchcheck]);
+                                            otheredges.EdgesFromEdge(map, this, match);
                                             matched = true;
                                         }
                                         else if (otheredges.edges[matchcheck].position == edges[curedge].v0 - 1 && otheredges.edges[matchcheck].v1 == edges[curedge].position - 1)
                                         {
                                             otheredges.ExtendEdge(map, this, matchcheck, false);
-                                            otheredges.EdgesFromEdge(map, this, otheredges.edges[matchcheck]);
+                                            otheredges.EdgesFromEdge(map, this, match);
                                             matched = true;
                                         }
 
@@ -284,16 +286,17 @@ namespace GatewaysEditor
                                 {
                                     if(otheredges.edges[matchcheck].basic && !otheredges.edges[matchcheck].metal)
                                     {
+                                        Edge match = otheredges.edges[matchcheck];
                                         if (otheredges.edges[matchcheck].position == edges[curedge].v1 + 1 && otheredges.edges[matchcheck].v0 == edges[curedge].position + 1)
                                         {
                                             otheredges.ExtendEdge(map, this, matchcheck, true);
-                                            otheredges.EdgesFromEdge(map, this, otheredges.edges[matchcheck]);
+                                            otheredges.EdgesFromEdge(map, this, match);
                                             matched = true;
                                         }
                                         else if (otheredges.edges[matchcheck].position == edges[curedge].v1 + 1 && otheredges.edges[matchcheck].v1 == edges[curedge].position - 1)
                                         {
                                             otheredges.ExtendEdge(map, this, matchcheck, false);
-                                            otheredges.EdgesFromEdge(map, this, otheredges.edges[matchcheck]);
+                                            otheredges.EdgesFromEdge(map, this, match);
                                             matched = true;
                                         }
                                     }
@@ -304,6 +307,7 @@ namespace GatewaysEditor
                             curedge = edges.IndexOf(current);
                         }
                         EdgesFromEdge(map, otheredges, current);
+                        curedge = edges.IndexOf(current);
                         edges[curedge].basic = false;
                         }
                     }

@@ -282,6 +282,26 @@ namespace GatewaysEditor.Tests
             Assert.False(map.IsTypeAtPos(514, 513, "concrete"));
             Assert.False(map.IsTypeAtPos(511, 513, "concrete"));
             Assert.True(Covered(map, "wall", 512, 512, 519, 515));
+
+            // with this random sequence, a wide block's 30-tile right side is met by one cross edge:
+            // the side is gone over once, also when new edges are put in the list before it
+            level = Editor.NewLevel();
+            map = MapOf(level);
+            Editor.PickTexture(level, 100, 100);
+            Editor.Place(level, 512, 512, 591.5f, 541.5f);
+            Global.rnd = new System.Random(14);
+            Editor.Answer(f => f.DialogResult = System.Windows.Forms.DialogResult.OK);
+            Editor.Menu("Edit", "Auto-edge Map");
+            Editor.AssertAnswered();
+            int crossings = 0;
+            for (int y = 513; y <= 540; y++)
+            {
+                if (map.IsTypeAtPos(589, y, "concrete"))
+                {
+                    crossings++;
+                }
+            }
+            Assert.Equal(1, crossings);
         }
 
         [Fact]
