@@ -49,7 +49,7 @@ namespace GatewaysEditor
 
 		private void UpdateGraphic()
 		{
-			if(ViewThrough == Direction.Up)
+			if(ViewThrough == Direction.None || ViewThrough == Direction.Up || ViewThrough == Direction.Down)
 			{
 				tex = ContentStore.doors[0][0];
 			}

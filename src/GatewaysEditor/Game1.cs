@@ -402,9 +402,13 @@ namespace GatewaysEditor {
                     Level = new Level(openDialog.FileName);
                     UndoQueue.Clear();
                 }
-                catch (Exception)
+                catch (InvalidDataException)
                 {
                     MessageBox.Show("This map was created with a new version of the editor.\n\nPlease update your editor!", "Gateways Editor");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Gateways Editor");
                 }
             }
         }

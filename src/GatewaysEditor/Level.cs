@@ -122,7 +122,10 @@ namespace GatewaysEditor
         public void ChangeInfo()
         {
             Global.menu = true;
-            new InformationDia(info).ShowDialog();
+            using (InformationDia dialog = new InformationDia(info))
+            {
+                dialog.ShowDialog();
+            }
             Global.menu = false;
         }
 
@@ -204,6 +207,7 @@ namespace GatewaysEditor
             Global.menu = true;
             DialogResult result = dialog.ShowDialog();
             Global.menu = false;
+            dialog.Dispose();
             if (result != DialogResult.OK)
             {
                 return;
@@ -551,6 +555,7 @@ namespace GatewaysEditor
             {
                 UndoQueue.Add(new ObjectModUndoItem(objects, old, sellistpos));
             }
+            dialog.Dispose();
             Global.menu = false;
             return true;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using GatewaysEditor;
 using Xunit;
@@ -45,6 +46,26 @@ namespace GatewaysEditor.Tests
             Editor.AssertAnswered();
         }
 
+        // the message that File > Open shows for a file
+        static string OpenMessage(string path)
+        {
+            string message = null;
+            Editor.Answer(
+                f =>
+                {
+                    f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    ((Button)f.AcceptButton).PerformClick();
+                },
+                f =>
+                {
+                    message = Editor.Field<string>(f, "msgbox_text");
+                    f.Close();
+                });
+            Editor.Menu("File", "Open...");
+            Editor.AssertAnswered();
+            return message;
+        }
+
         [Fact]
         public void NewerOrUnknownFileIsRefused()
         {
@@ -56,6 +77,7 @@ namespace GatewaysEditor.Tests
             bytes[0] = 2;
             File.WriteAllBytes(path, bytes);
             Assert.ThrowsAny<Exception>(() => new Level(path));
+            Assert.Contains("new version", OpenMessage(path));
             bytes[0] = 0;
             File.WriteAllBytes(path, bytes);
             Assert.ThrowsAny<Exception>(() => new Level(path));
@@ -63,6 +85,8 @@ namespace GatewaysEditor.Tests
             Assert.ThrowsAny<Exception>(() => new Level(path));
             File.WriteAllBytes(path, new byte[] { 1, 0, 0, 0 });
             Assert.ThrowsAny<Exception>(() => new Level(path));
+            // a cut-off file is not taken for a newer one
+            Assert.DoesNotContain("new version", OpenMessage(path));
         }
 
         [Fact]
@@ -118,12 +142,15 @@ namespace GatewaysEditor.Tests
             Assert.Equal(2, info.startjumpboosts);
             Assert.Equal(0.5f, info.lightlevels.lightlevel);
 
+            Form dialog = null;
             Editor.Answer(f =>
             {
+                dialog = f;
                 Editor.Find<TextBox>(f, "TitleText").Text = "Not this";
                 Editor.Click(f, "Cancel");
             });
             Editor.Menu("Edit", "Map Information");
+            Assert.True(dialog.IsDisposed);
             Editor.AssertAnswered();
             Assert.Equal("My level", level.Title);
         }

@@ -185,6 +185,7 @@ namespace GatewaysEditor.Tests
             Objects objects = ObjectsOf(level);
             Editor.Menu("Objects", "Mechanisms", "Add Door");
             Door door = (Door)objects[0];
+            Form dialog = null;
             Editor.Answer(
                 f =>
                 {
@@ -194,14 +195,19 @@ namespace GatewaysEditor.Tests
                 Editor.Message,
                 f =>
                 {
+                    dialog = f;
                     Editor.Find<TextBox>(f, "ActivateText").Text = "1 && !2";
                     Editor.Find<ComboBox>(f, "ViewCombo").SelectedIndex = 3;
                     Editor.Click(f, "Ok");
                 });
             ClickMenuIcon(level, door);
+            Assert.True(dialog.IsDisposed);
             Editor.AssertAnswered();
             Assert.Equal("(1 && !2)", door.Activators);
             Assert.Equal(Direction.Left, door.ViewThrough);
+            Assert.Same(ContentStore.doors[1][0].Tex, Editor.Field<GameTex>(door, "tex").Tex);
+            door.ViewThrough = Direction.Down;
+            Assert.Same(ContentStore.doors[0][0].Tex, Editor.Field<GameTex>(door, "tex").Tex);
 
             Editor.Menu("Edit", "Undo");
             Assert.Equal("", ((Door)objects[0]).Activators);
@@ -284,12 +290,15 @@ namespace GatewaysEditor.Tests
             Editor.Frame(level, 300, 200, false);
             Editor.Menu("Objects", "Mechanisms", "Add Door");
 
+            Form dialog = null;
             Editor.Answer(f =>
             {
+                dialog = f;
                 Editor.Find<TextBox>(f, "IdText").Text = "1";
                 Editor.Click(f, "Ok");
             });
             Editor.Menu("Objects", "Find ID...");
+            Assert.True(dialog.IsDisposed);
             Editor.AssertAnswered();
             Assert.Equal(Global.CentreScreen(), map.WorldToScreen(objects[0].Pos + objects[0].Size / 2));
             Editor.Key(level, Keys.Delete);
