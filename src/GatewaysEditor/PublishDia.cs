@@ -155,11 +155,11 @@ namespace GatewaysEditor
 				{
 					if (this.PrevText.Text.Trim() != "")
 					{
-						f = new FileStream(this.PrevText.Text, FileMode.Open);
+						f = new FileStream(this.PrevText.Text, FileMode.Open, FileAccess.Read);
 					}
 					else
 					{
-						f = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "defaulticon.jpg"), FileMode.Open);
+						f = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "defaulticon.jpg"), FileMode.Open, FileAccess.Read);
 					}
 				}
 				catch (Exception)

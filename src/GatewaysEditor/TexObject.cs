@@ -65,7 +65,7 @@ namespace GatewaysEditor
         public Vector2 GetAlignSize(bool rotate)
         {
             int ax = Global.LongMultiply(align.x, opts.scale.x);
-            int ay = Global.LongMultiply(align.y, opts.scale.x);
+            int ay = Global.LongMultiply(align.y, opts.scale.y);
             if (!htile)
                 ax = Global.LongMultiply(rect.Width<<11, opts.scale.x);
             if (!vtile)
@@ -100,7 +100,7 @@ namespace GatewaysEditor
                 if (opts.rotate == 0 || opts.rotate == 2)
                     val = Global.LongMultiply(align.x, opts.scale.x);
                 else
-                    val = Global.LongMultiply(align.y, opts.scale.x);
+                    val = Global.LongMultiply(align.y, opts.scale.y);
                 if (val < 1)
                     val = 1;
                 return val;
@@ -112,7 +112,7 @@ namespace GatewaysEditor
             {
                 int val;
                 if (opts.rotate == 0 || opts.rotate == 2)
-                    val = Global.LongMultiply(align.y, opts.scale.x);
+                    val = Global.LongMultiply(align.y, opts.scale.y);
                 else
                     val = Global.LongMultiply(align.x, opts.scale.x);
                 if (val < 1)

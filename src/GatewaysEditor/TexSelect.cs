@@ -229,6 +229,7 @@ namespace GatewaysEditor
                 objecttex.SaveAsPng(fs, objects[i].Width, objects[i].Height);
                 fs.Close();
                 fs.Dispose();
+                objecttex.Dispose();
             }
         }
 

@@ -234,8 +234,8 @@ namespace GatewaysEditor
                     remaining = LineSplit(remaining, count - 1);
 
                     // get rid of silly spaces at ends
-                    newstr.Trim();
-                    remaining.Trim();
+                    newstr = newstr.Trim();
+                    remaining = remaining.Trim();
 
                     Vector2 newstrsize = ContentStore.gamefont.MeasureString(newstr);
                     Vector2 remsize = ContentStore.gamefont.MeasureString(remaining);
@@ -280,8 +280,8 @@ namespace GatewaysEditor
 
 
             // get rid of silly spaces at ends
-            newstr.Trim();
-            remaining.Trim();
+            newstr = newstr.Trim();
+            remaining = remaining.Trim();
 
             return newstr + '\n' + remaining;
         }

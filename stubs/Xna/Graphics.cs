@@ -135,6 +135,11 @@ namespace Microsoft.Xna.Framework.Graphics
             }
         }
 
+        // the pixels are managed memory, so there is no device resource to release
+        public void Dispose()
+        {
+        }
+
         internal static Texture2D FromFile(string path)
         {
             using (Bitmap image = new Bitmap(path))

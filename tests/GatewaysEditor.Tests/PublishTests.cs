@@ -80,7 +80,11 @@ namespace GatewaysEditor.Tests
                 },
                 Editor.Message,
                 Close);
-            Editor.Menu("File", "Publish...");
+            // the preview only needs reading: another program may hold it open for reading alone
+            using (File.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "defaulticon.jpg"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Editor.Menu("File", "Publish...");
+            }
             Editor.AssertAnswered();
             Assert.True(update);
             Assert.Single(Published(folder));

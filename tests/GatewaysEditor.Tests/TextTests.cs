@@ -11,6 +11,8 @@ namespace GatewaysEditor.Tests
             Assert.NotNull(Editor.Game);
             float width = ContentStore.gamefont.MeasureString("aaa bbb").X + 1;
             Assert.Equal("aaa bbb\naaa bbb", TextMan.LineBreak("aaa bbb aaa bbb", width, true));
+            // the spaces at a break are not kept at either line's end
+            Assert.Equal("aaa\nbbb", TextMan.LineBreak("aaa  bbb", width, true));
             // a word wider than the line stays whole
             string word = new string('w', 40);
             Assert.Equal(word, TextMan.LineBreak(word, width, true));
